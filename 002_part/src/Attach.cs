@@ -1,0 +1,47 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Attach : MonoBehaviour
+{
+	public virtual void Start() //Called in the first frame
+	{
+	}
+
+	public virtual void Update() //Runs every frame
+	{
+		if (Input.GetKeyDown("r") && isConnected)
+		{
+			Debug.Log((object)"yeah");
+			((Component)this).transform.parent = null;
+		}
+	}
+
+	public virtual void OnCollisionEnter(Collision hitInfo) //Sent when an incoming collider makes contact with this object's collider.
+	{
+		// Only the first Hook contact attaches, because pressing r unparents the object but leaves
+		// isConnected true.
+		if (hitInfo.gameObject.tag == "Hook" && !isConnected)
+		{
+			// Parenting before copying the cube's pose makes this object follow the cube from then
+			// on.
+			Debug.Log((object)"hit");
+			((Component)this).transform.parent = cube.transform;
+			((Component)this).transform.position = cube.transform.position;
+			((Component)this).transform.rotation = cube.transform.rotation;
+			isConnected = true;
+		}
+	}
+
+    public GameObject cube;
+
+    public bool isConnected;
+
+	public Attach()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,48 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class JS_FireDestroy : MonoBehaviour
+{
+    public int curHealth = 100;
+
+    public int maxHealth = 100;
+
+    public bool isOnFire = true;
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+        // At 0 or below, this is called every frame, not once.
+        if (curHealth <= 0)
+        {
+            FireExtinguished();
+        }
+        var num = curHealth;
+        var num2 = maxHealth;
+        // Health above max is clamped, so 120 becomes 100.
+        if (num > num2)
+        {
+            curHealth = maxHealth;
+        }
+    }
+
+    /// <summary>
+    /// Negative damage raises health; Update then clamps it to maxHealth.
+    /// </summary>
+    public virtual void ApplyDamage(int damage)
+    {
+        curHealth -= damage;
+    }
+
+    public virtual void FireExtinguished()
+    {
+    }
+
+    public static void Main()
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class JS_HeliScript : MonoBehaviour
+{
+    public float spinSpeed = 20f;
+
+    public virtual void Start()
+    {
+    }
+
+    /// <summary>
+    /// spinSpeed is in degrees per second about local Y.
+    /// </summary>
+    public virtual void Update()
+    {
+        ((Component) this).transform.Rotate(0f, spinSpeed*Time.deltaTime, 0f);
+    }
+
+    public static void Main()
+    {
+    }
+}

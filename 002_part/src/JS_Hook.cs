@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class JS_Hook : MonoBehaviour
+{
+    public Transform player = GameObject.FindWithTag("Player").transform;
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void OncollisionEnter(Collision col)
+    {
+        // Only contact with a Player-tagged object reparents this hook so it follows the player.
+        if (col.gameObject.tag == "Player")
+        {
+            ((Component) this).transform.parent = player;
+        }
+    }
+
+    public static void Main()
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class JS_RotorSpin1 : MonoBehaviour
+{
+    public virtual void Start()
+    {
+    }
+
+    /// <summary>
+    /// Spins 300 degrees per second about local Y, in the negative direction.
+    /// </summary>
+    public virtual void FixedUpdate()
+    {
+        ((Component) this).transform.Rotate(0f, -300f*Time.deltaTime, 0f);
+    }
+
+    public static void Main()
+    {
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// prefab and cube hold Type objects, not scene or prefab references.
+/// </summary>
+[Serializable]
+public class JS_WaterBucket : MonoBehaviour
+{
+    public Type prefab = typeof (Transform);
+
+    public Type cube = typeof (Transform);
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+        if (Input.GetButton("Fire1"))
+        {
+        }
+    }
+
+    public static void Main()
+    {
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class JS_WaterDestroy : MonoBehaviour
+{
+	public virtual void Start() //Called in the first frame
+	{
+		// The object removes itself five seconds after it starts, whether or not anything was hit.
+		UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject, (float)5);
+	}
+
+	public virtual void Update() //Runs every frame
+	{
+	}
+
+	public virtual void OnParticleCollision(GameObject other) //Called when a particle hits a collider
+	{
+		GameObject gameObject = other.gameObject;
+		if ((bool)(UnityEngine.Object)gameObject)
+		{
+			// DontRequireReceiver lets particles hit objects that have no ApplyDamage method
+			// without raising an error.
+			other.gameObject.BroadcastMessage("ApplyDamage", (object)damage, SendMessageOptions.DontRequireReceiver);
+			Debug.Log((object)"fire");
+		}
+	}
+
+	public GameObject fire;
+
+	public int damage;
+
+	public JS_WaterDestroy()
+	{
+		damage = 25;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

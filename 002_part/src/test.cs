@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class test : MonoBehaviour
+{
+	public virtual void FixedUpdate() // Runs with physics engine
+	{
+		// In FixedUpdate, deltaTime is the physics step, so 200°/s gives 4° per 0.02 s step.
+		Quaternion quaternion = Quaternion.Euler(eulerAngleVelocity * Time.deltaTime);
+		((Component)this).GetComponent<Rigidbody>().MoveRotation(((Component)this).GetComponent<Rigidbody>().rotation * quaternion);
+	}
+
+	public Vector3 eulerAngleVelocity;
+
+	public test()
+	{
+		eulerAngleVelocity = new Vector3(0f, 200f, 0f);
+	}
+
+	public virtual void Main()
+	{
+	}
+}
