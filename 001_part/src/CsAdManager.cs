@@ -14,6 +14,7 @@ public class CsAdManager : MonoBehaviour
 
     public void ShowAd()
     {
+        StartCoroutine(WaitForAd());
         if (Advertisement.IsReady())
         {
             Advertisement.Show();

@@ -9,6 +9,7 @@ public class CsAdShower : MonoBehaviour
     void Start()
     {
         Advertisement.Initialize("YOUR_GAME_ID", true);
+        StartCoroutine(ShowAdWhenReady());
     }
 
     // Update is called once per frame

@@ -17,12 +17,14 @@ public class CsDauphinRotorMain : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Runs only once, so the rotor turns by a single frame's step at 600 degrees per second and
-    /// then stops.
+    /// Turns the rotor at 600 degrees per second about z, one step each frame.
     /// </summary>
     IEnumerator MainRotor()
     {
-        transform.Rotate(0, 0, 600  * Time.deltaTime);
-        yield return null;
+        while (true)
+        {
+            transform.Rotate(0, 0, 600  * Time.deltaTime);
+            yield return null;
+        }
     }
 }

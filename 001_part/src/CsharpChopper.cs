@@ -545,8 +545,8 @@ public class CsharpChopper : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// One casualty is removed per second, and each one's prefab appears after its wait. With 3
-	/// aboard, prefabs appear at about 1, 2 and 3 s.
+	/// One casualty is removed per second, and each one's prefab appears after its wait, when he
+	/// counts as rescued. With 3 aboard, prefabs appear at about 1, 2 and 3 s.
 	/// </summary>
 	IEnumerator CivilianAtBase()
 	{
@@ -558,6 +558,7 @@ public class CsharpChopper : MonoBehaviour
 		
 		yield return new WaitForSeconds(1);
 		Instantiate(RescuedPrefab, basePos.position, basePos.rotation);
+		GUI.CivilianRescued();
 		
 		yield return null;
 		}

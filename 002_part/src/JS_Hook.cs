@@ -14,7 +14,7 @@ public class JS_Hook : MonoBehaviour
     {
     }
 
-    public virtual void OncollisionEnter(Collision col)
+    public virtual void OnCollisionEnter(Collision col)
     {
         // Only contact with a Player-tagged object reparents this hook so it follows the player.
         if (col.gameObject.tag == "Player")

@@ -34,12 +34,12 @@ public class JS_LoadingScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Always loads the scene named Scene_Setup asynchronously and refreshes the label and bar once
-    /// per frame until loading finishes.
+    /// Loads the given level asynchronously and refreshes the label and bar once per frame until
+    /// loading finishes.
     /// </summary>
     public virtual IEnumerator DisplayLoadingLevel(string level)
     {
-        var async = Application.LoadLevelAsync("Scene_Setup");
+        var async = Application.LoadLevelAsync(level);
         background.SetActive(true);
         text.SetActive(true);
         progressBar.SetActive(true);
