@@ -61,6 +61,7 @@ public partial class terraincomposer_save : MonoBehaviour
 				// break_x_value lets a row resume just after the object that opened a child area,
 				// instead of starting the row again.
 				prelayer3.x=prelayer3.prearea.area.x+prelayer3.break_x_value;
+				prelayer3.break_x_value=0;
 				while(prelayer3.x<=prelayer3.prearea.area.xMax){
 					var counter_x=prelayer3.x;
 					var point_y=prelayer3.counter_y;
@@ -368,9 +369,8 @@ public partial class terraincomposer_save : MonoBehaviour
 		v1+=Vector3.Cross(v9-v, v8-v);
 		v1+=Vector3.Cross(v10-v, v9-v);
 		v1=(v1/8).normalized;
-		// The y component is negated after averaging, to match the winding order of the cross
-		// products above.
-		v1.y*=-1;
+		// The average is negated, to match the winding order of the cross products above.
+		v1=-v1;
 		normal.normal=v1;
 		heightLeft=v6.y;
 		heightRight=v7.y;
@@ -480,7 +480,7 @@ public partial class terraincomposer_save : MonoBehaviour
 		// Only the triangles whose vertices exist are averaged. Without a left neighbour this is
 		// the four triangles on the right side.
 		v1=(v1/count).normalized;
-		v1.y*=-1;
+		v1=-v1;
 		normal.normal=v1;
 		if(vertexExists4)heightLeft=v6.y;
 		else heightLeft=v.y;
@@ -585,7 +585,7 @@ public partial class terraincomposer_save : MonoBehaviour
 		}
 
 		v1=(v1/count).normalized;
-		v1.y*=-1;
+		v1=-v1;
 		normal.normal=v1;
 		heightLeft=v6.y;
 		if(vertexExists4)heightRight=v7.y;
