@@ -50,7 +50,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collision(Collider collider, Vector3 relativeVelocity)
+		internal Collision(Collider collider, Vector3 relativeVelocity)
 		{
 			this.collider = collider;
 			this.relativeVelocity = relativeVelocity;
