@@ -42,6 +42,7 @@ public class CsDebris : MonoBehaviour {
 			detach = true;
 			positionFix = false;
 			transform.parent = null;
+			ropeSystem.GameObjectIsAttached = false;
 		}
 		else if (!positionFix)
 		{
