@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	const string Level = "Rescue 1";
+	const string Level = "Rescue 1", NextLevel = "Rescue 2";
 
 	static void Frames(float seconds)
 	{
@@ -29,8 +29,10 @@ public static class Program
 	{
 		Engine.RegisterScene("MainMenu", Scenes.MainMenu);
 		Engine.RegisterScene(Level, Scenes.RescueLevel);
+		Engine.RegisterScene(NextLevel, Scenes.RescueLevel);
 		MadLevel.levels.Add(new MadLevel.Entry("MainMenu", MadLevel.Type.Other));
 		MadLevel.levels.Add(new MadLevel.Entry(Level, MadLevel.Type.Level));
+		MadLevel.levels.Add(new MadLevel.Entry(NextLevel, MadLevel.Type.Level));
 
 		MadLevel.LoadLevelByName("MainMenu");
 		Engine.Frame();
@@ -60,7 +62,13 @@ public static class Program
 		Console.WriteLine($"Rescued: {Scenes.menu.civilianSaved} of {Scenes.menu.totalCivilian}");
 		Console.WriteLine("Win screen shown: " + Scenes.menu.winMenu.activeSelf + ", level completed: " + MadLevelProfile.IsLevelCompleted(Level));
 		Console.WriteLine($"Score {Scenes.timer.score}: bronze {MadLevelProfile.GetLevelBoolean(Level, "star_1")}, silver {MadLevelProfile.GetLevelBoolean(Level, "star_2")}, gold {MadLevelProfile.GetLevelBoolean(Level, "star_3")}");
-		Console.WriteLine($"Soldiers rescued in all runs: {Scenes.achievement.casualtySaved} (the tenth earns the achievement)");
-		if (Scenes.achievements.achievementEarned.activeSelf) Console.WriteLine("Achievement earned: " + Scenes.achievements.achievementLabel.text);
+		Console.WriteLine($"Soldiers rescued in all runs: {Scenes.achievement.casualtySaved} (the tenth earns an achievement)");
+
+		// The win holds the time, so the achievements are looked at again as the next level starts.
+		Scenes.menu.NextLevel();
+		Engine.Frame();
+		Console.WriteLine("Next level: " + Engine.LoadedScene);
+		var ten = Scenes.achievement.achievementTenRescuedCivilians;
+		Console.WriteLine("Achievement " + ten + (PlayerPrefs.GetInt("Achievement " + ten) == 1 ? ": earned" : ": not yet"));
 	}
 }
