@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's media, GUI, camera and terrain: nothing is drawn or played; each
+// Stand-in for the Unity engine's media, GUI (with UnityEngine.UI's Text), camera and terrain: nothing is drawn or played; each
 // keeps its state so that a run can read it. Only the members the scripts and the host's part call.
 using System;
 using System.Collections.Generic;
