@@ -119,7 +119,7 @@ namespace UnityEngine
 
 		public GameObject gameObject => owner;
 		public Transform transform => owner.transform;
-		public string tag { get => owner.tag; set => owner.tag = value; }
+		public string tag => owner.tag;
 		public override string name { get => owner.name; set => owner.name = value; }
 
 		public Component GetComponent(Type type) => owner.GetComponent(type);
