@@ -179,13 +179,15 @@ public class ChopperTests : World
 		Engine.Frame();
 		Engine.SetAcceleration(new Vector3(.3f, .5f, -.8f));
 		Frames(30);
-		Assert.True(o.transform.position.x > 1);
+		Assert.True(o.transform.position.x > .5f && o.transform.position.y > 10.3f);
 		Assert.Equal(98, Fuel.valueCurrent);
+		Scenes.menu.totalCivilian = 2;
 		a.CivilianOnBoard();
 		Engine.Collide(body, Scenes.baseGround, Vector3.up * .5f);
 		Assert.Equal(0, Scenes.passengers.valueCurrent);
 		Frames(60);
 		Assert.NotNull(GameObject.Find("Rescued(Clone)"));
+		Assert.Equal(1, Scenes.menu.civilianSaved);
 		Engine.Collide(body, Scenes.baseGround, Vector3.up * 10);
 		Assert.True(a.crashModel.activeSelf);
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));

@@ -173,12 +173,12 @@ public class CsharpChopperAcce : MonoBehaviour
 
 
 		// This runs only outside story mode and while darkCloud is false. A stall, crash or
-		// explosion sets darkCloud and so stops this horizontal force.
+		// explosion sets darkCloud and so stops this vertical force.
 		if (darkCloud == false && story == false)
 		{
 			if (haveFuel == false) 
 			{
-				GetComponent<Rigidbody>().AddForce (new Vector3 (directionH, 0));
+				GetComponent<Rigidbody>().AddForce (new Vector3 (0, directionH));
 				Fuel ();
 			}
 			if (IsGrounded ()) 
@@ -330,7 +330,7 @@ public class CsharpChopperAcce : MonoBehaviour
 	IEnumerator CivilianAtBase()
 	{
 		// Civilians unload one per second. Each one is removed from the count before the wait, and
-		// its rescued marker spawns after the wait.
+		// its rescued marker spawns and the rescue is counted after the wait.
 		while (gotCivilian >= 1f) 
 		{
 			gotCivilian--;
@@ -340,6 +340,7 @@ public class CsharpChopperAcce : MonoBehaviour
 			yield return new WaitForSeconds (1f);
 
 			Instantiate (RescuedPrefab, basePos.position, basePos.rotation);
+			GUI.CivilianRescued ();
 
 			yield return null;
 		}
