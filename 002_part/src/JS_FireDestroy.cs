@@ -16,7 +16,6 @@ public class JS_FireDestroy : MonoBehaviour
 
     public virtual void Update()
     {
-        // At 0 or below, this is called every frame, not once.
         if (curHealth <= 0)
         {
             FireExtinguished();
@@ -40,6 +39,7 @@ public class JS_FireDestroy : MonoBehaviour
 
     public virtual void FireExtinguished()
     {
+        Destroy(gameObject);
     }
 
     public static void Main()
