@@ -206,7 +206,7 @@ public class HazardTests : World
 		}
 	}
 
-	// Hook follows the player, load the cube until r; u and m drop rope end and cable.
+	// Hook follows the player, load the cube until r and again after; u and m drop rope end and cable.
 	[Fact]
 	public void HookAndCable()
 	{
@@ -237,10 +237,11 @@ public class HazardTests : World
 
 		foreach (var key in "rum") Engine.SetKey(key + "", true);
 		Engine.Frame();
-		Hit(held, rock);
 		Assert.Null(load.transform.parent);
 		Assert.Null(end.parent);
 		Assert.False(cable.gameObject.activeSelf);
+		Hit(held, rock);
+		Assert.Same(cube, load.transform.parent);
 	}
 
 	static RadarArrows Radar()

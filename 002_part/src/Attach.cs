@@ -14,13 +14,13 @@ public class Attach : MonoBehaviour
 		{
 			Debug.Log((object)"yeah");
 			((Component)this).transform.parent = null;
+			isConnected = false;
 		}
 	}
 
 	public virtual void OnCollisionEnter(Collision hitInfo) //Sent when an incoming collider makes contact with this object's collider.
 	{
-		// Only the first Hook contact attaches, because pressing r unparents the object but leaves
-		// isConnected true.
+		// A Hook contact attaches only while nothing holds the object; pressing r lets it go.
 		if (hitInfo.gameObject.tag == "Hook" && !isConnected)
 		{
 			// Parenting before copying the cube's pose makes this object follow the cube from then
