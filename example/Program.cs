@@ -64,7 +64,7 @@ public static class Program
 		Console.WriteLine($"Score {Scenes.timer.score}: bronze {MadLevelProfile.GetLevelBoolean(Level, "star_1")}, silver {MadLevelProfile.GetLevelBoolean(Level, "star_2")}, gold {MadLevelProfile.GetLevelBoolean(Level, "star_3")}");
 		Console.WriteLine($"Soldiers rescued in all runs: {Scenes.achievement.casualtySaved} (the tenth earns an achievement)");
 
-		// The win holds the time, so the achievements are looked at again as the next level starts.
+		// The win holds the time; the in-game menu goes on to the next level.
 		Scenes.menu.NextLevel();
 		Engine.Frame();
 		Console.WriteLine("Next level: " + Engine.LoadedScene);

@@ -43,7 +43,7 @@ public class CsTypeAchievement : MonoBehaviour {
 	Load();
 	}
 
-	void FixedUpdate () 
+	void Update () 
 
 		{
 		HighAltitude();
