@@ -181,6 +181,9 @@ public class MissionTests : World
 		Engine.Trigger(fire, Scenes.Box(player.gameObject, Vector3.one));
 		Engine.Trigger(fire, Scenes.Box(other.gameObject, Vector3.one));
 		Assert.Equal((50, 75), (player.curHealth, other.curHealth));
+		foreach (var w in water[1..4]) w.SendMessage("OnParticleCollision", other.gameObject);
+		Engine.Frame();
+		Assert.True(other == null && player != null);
 	}
 
 	[Fact]
@@ -236,7 +239,7 @@ public class MissionTests : World
 	}
 
 	[Fact]
-	public void TenthRescueEarnsItsAchievementOnce()
+	public void TenthRescueAndALowHealthWinEarnTheirAchievementsOnce()
 	{
 		Engine.RegisterScene("MainMenu", Scenes.MainMenu);
 		foreach (var level in new[] { "R1", "R2" })
@@ -250,8 +253,10 @@ public class MissionTests : World
 		MadLevel.LoadLevelByName("R1");
 		Engine.Frame();
 		Board(Scenes.soldierBody);
+		Scenes.health.valueCurrent = 5;
 		Land();
 		Assert.Equal(10, PlayerPrefs.GetInt("casualtySaved"));
+		Assert.Equal((0, 1), (Time.timeScale, PlayerPrefs.GetInt("Achievement LowHealth")));
 		Scenes.menu.NextLevel();
 		Engine.Frame();
 		var earned = Scenes.achievements.achievementEarned;
