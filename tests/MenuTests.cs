@@ -301,7 +301,7 @@ public class MenuTests : World
 		Frames(2);
 		Assert.True(t.tutorialScreen.activeSelf);
 		Assert.Equal(1, Time.timeScale);
-		Frames(12, 0.2f);
+		Frames(110);
 		Assert.Equal(0, Time.timeScale);
 		t.NextTutorial();
 		Assert.True(t.tutorialScreenSecond.activeSelf && !t.tutorialScreen.activeSelf);
@@ -310,7 +310,7 @@ public class MenuTests : World
 		Assert.Equal(0, Time.timeScale);
 		t.ContinueGame();
 		Assert.Equal(1, Time.timeScale);
-		Engine.Frame();
+		Frames(150);
 		Assert.True(t == null);
 		Assert.Equal(1, Time.timeScale);
 	}
