@@ -121,7 +121,6 @@ public class HazardTests : World
 		flood.target.position = P(0, 10);
 		var uv = Add<MeshRenderer>(Make<ScrollUV>()).material;
 		var kk = Make<k>();
-		(kk.scrollX, kk.scrollY) = (1, 2);
 		var kt = Add<MeshRenderer>(kk).material;
 		var spun = Make<test>();
 		Add<Rigidbody>(spun);
@@ -146,7 +145,7 @@ public class HazardTests : World
 		foreach (var (c, p) in moves) Near(c.transform.position, p);
 		foreach (var (c, e) in turns) Turned(c, e);
 		Near(V(uv.mainTextureOffset), P(0.25f, 0.25f));
-		Near(V(kt.GetTextureOffset("Particle Texture")), P(0.5f, 1));
+		Near(V(kt.GetTextureOffset("_MainTex")), P(2.5f, 2.5f));
 		Assert.True(crane.IsPlaying("Anim_CraneSpin"));
 		Assert.Equal(P(0, 1), boat.centerOfMass);
 		var fired = GameObject.FindGameObjectsWithTag("Barrel");
@@ -206,12 +205,12 @@ public class HazardTests : World
 		}
 	}
 
-	// Hook follows the player, load the cube until r and again after; u and m drop rope end and cable.
+	// Hook follows the player, load the cube until r and again after; u drops the rope end, m hides and shows the cable.
 	[Fact]
 	public void HookAndCable()
 	{
-		var player = T("Player");
 		var hook = Make<JS_Hook>();
+		var player = T("Player");
 		hook.transform.position = P(0, -5);
 		var load = Make<Attach>();
 		var cube = (load.cube = O("Cube")).transform;
@@ -219,12 +218,12 @@ public class HazardTests : World
 		var rope = Make<CsRopeDetach>();
 		var end = O("End").transform;
 		end.parent = rope.transform;
-		var cable = Make<JS_Cable>();
+		var cable = Add<MeshRenderer>(Make<JS_Cable>());
 		Collider rock = Box(O("Rock")), hooked = Box(hook), held = Box(load);
 		Hit(hooked, rock);
 		Hit(held, rock);
 		Engine.Frame();
-		Assert.True(hook.transform.parent == null && load.transform.parent == null && cable.gameObject.activeSelf);
+		Assert.True(hook.transform.parent == null && load.transform.parent == null && cable.enabled);
 
 		Hit(hooked, Box(player));
 		Assert.Same(player.transform, hook.transform.parent);
@@ -239,9 +238,16 @@ public class HazardTests : World
 		Engine.Frame();
 		Assert.Null(load.transform.parent);
 		Assert.Null(end.parent);
-		Assert.False(cable.gameObject.activeSelf);
+		Assert.False(cable.enabled);
 		Hit(held, rock);
 		Assert.Same(cube, load.transform.parent);
+		Engine.Frame();
+		Assert.False(cable.enabled);
+		Engine.SetKey("m", false);
+		Engine.Frame();
+		Engine.SetKey("m", true);
+		Engine.Frame();
+		Assert.True(cable.enabled);
 	}
 
 	static RadarArrows Radar()

@@ -47,10 +47,14 @@ public class TerrainTests : World
 	[Fact]
 	public void GenerateObject()
 	{
+		// A second layer places its own objects; one of fixed size keeps that size.
 		var obj = Obj();
+		var fixedSize = new object_class { terrain_height = true };
 		var tc = Setup(obj);
+		tc.prelayer.layer.Add(Layer(fixedSize));
 		Assert.Equal(1, tc.generate_object(tc.prelayer));
-		Assert.Equal(10, obj.placed);
+		Assert.Equal((10, 10), (obj.placed, fixedSize.placed));
+		Assert.Equal(Vector3.one, tc.scale);
 		Assert.Equal(16, tc.prelayer.y);
 		Assert.Equal(new Vector3(32, 7.5f, 24), tc.position);
 		Assert.Equal(1, tc.generate_object(tc.prelayer));

@@ -18,7 +18,7 @@ public class BarrelDestroy : MonoBehaviour
 		((Component)this).transform.Rotate(Vector3.forward * speed * Time.deltaTime);
 	}
 
-	public virtual void OnCollisionEnter(object Collision) //Sent when an incoming collider makes contact with this object's collider.
+	public virtual void OnCollisionEnter(Collision collision) //Sent when an incoming collider makes contact with this object's collider.
 	{
 		// Any contact destroys the barrel.
 		UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject);

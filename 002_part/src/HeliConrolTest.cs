@@ -21,7 +21,7 @@ public class HeliConrolTest : MonoBehaviour
 			if ((double)Input.GetAxis("Horizontal") > 0.0)
 			{
 				((Component)this).GetComponent<Rigidbody>().AddForce(right, 0f, 0f);
-				if (!animationTurnRight && !(((Component)this).GetComponent<Rigidbody>().velocity.magnitude < -10f))
+				if (!animationTurnRight && !(((Component)this).GetComponent<Rigidbody>().velocity.magnitude < 10f))
 				{
 					((Component)this).GetComponent<Animation>().Play("HeliTurnRight");
 					// Each turn clip plays once per change of direction, not every frame.

@@ -12,17 +12,17 @@ public class JS_Cable : MonoBehaviour
 
     public virtual void Update()
     {
-        // The return stops the second check from reactivating the object in the same frame the
-        // first one deactivated it.
-        if (isActivated && Input.GetKey("m"))
+        // Each press of m hides or shows the cable; the object stays active, so the next press is
+        // still read. The return stops the second check from showing it again in the same frame.
+        if (isActivated && Input.GetKeyDown("m"))
         {
-            ((Component) this).gameObject.active = false;
+            ((Component) this).GetComponent<Renderer>().enabled = false;
             isActivated = false;
             return;
         }
-        if (!isActivated && Input.GetKey("m"))
+        if (!isActivated && Input.GetKeyDown("m"))
         {
-            ((Component) this).gameObject.active = true;
+            ((Component) this).GetComponent<Renderer>().enabled = true;
             isActivated = true;
         }
     }

@@ -4,10 +4,11 @@ using UnityEngine;
 [Serializable]
 public class JS_Hook : MonoBehaviour
 {
-    public Transform player = GameObject.FindWithTag("Player").transform;
+    public Transform player;
 
     public virtual void Start()
     {
+        player = GameObject.FindWithTag("Player").transform;
     }
 
     public virtual void Update()

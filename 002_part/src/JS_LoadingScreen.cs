@@ -27,7 +27,7 @@ public class JS_LoadingScreen : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Input.GetKeyDown("space"))
+        if (Input.GetKeyDown("space") && !background.activeSelf)
         {
             StartCoroutine(DisplayLoadingLevel(levelToLoad));
         }

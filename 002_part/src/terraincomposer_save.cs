@@ -20,7 +20,7 @@ public partial class terraincomposer_save : MonoBehaviour
 		// step.y at a time.
 		while(prelayer3.counter_y>=prelayer3.y-generate_speed*prelayer.prearea.step.y){
 			generate_call_time=Time.realtimeSinceStartup;
-			var counter_y=prelayer3.y;
+			var counter_y=prelayer3.counter_y;
 			// Once the row drops below the area, a nested area returns control to its parent on
 			// the stack; only the root entry finishes the terrain or the world pass.
 			if(prelayer3.counter_y<prelayer3.prearea.area.yMin){
@@ -104,7 +104,6 @@ public partial class terraincomposer_save : MonoBehaviour
 						filter_strength=1;
 						layer_x=local_x_rot;
 						layer_y=local_y_rot;
-					}
 					for(var i4=0; i4<current_layer.prefilter.filter_index.Count; i4++) calc_filter_value(filter[current_layer.prefilter.filter_index[i4]],point_y,counter_x);
 					if(subfilter_value*current_layer.strength*filter_strength>0){
 						var o=(int)(current_layer.object_output.object_value.curve.Evaluate(filter_value)*(current_layer.object_output.@object.Count));
@@ -123,7 +122,6 @@ public partial class terraincomposer_save : MonoBehaviour
 						// subfilter_value*strength*filter_strength, because random_range2 lies in
 						// 0..1.
 						if(random_range2>subfilter_value*current_layer.strength*filter_strength){
-							prelayer3.x+=prelayer3.prearea.step.x;
 							continue ;
 						}	
 						place=true;
@@ -164,7 +162,7 @@ public partial class terraincomposer_save : MonoBehaviour
 						var range=v2.scale_end.x-v2.scale_start.x;
 						scale.x=Random.Range(v2.scale_start.x,v2.scale_end.x);
 						var trend=scale.x-v2.scale_start.x;
-						var trend_rate=trend/range;
+						var trend_rate=range!=0?trend/range:0;
 						var range_y=v2.scale_end.y-v2.scale_start.y;
 						var start_y=range_y*trend_rate-v2.unlink_y*(trend)+v2.scale_start.y;
 						if(start_y<v2.scale_start.y) start_y=v2.scale_start.y;
@@ -230,6 +228,7 @@ public partial class terraincomposer_save : MonoBehaviour
 							}
 						}
 					}
+					}
 					prelayer3.x+=prelayer3.prearea.step.x;
 				}
 				prelayer3.counter_y-=prelayer.prearea.step.y;
@@ -294,7 +293,7 @@ public partial class terraincomposer_save : MonoBehaviour
 				for(i=0;i<resolution;i++){
 					for(i2=0;i2<resolution;i2++){
 						displacedVertices[nver]=new Vector3(i2*space_x,preterrain1.terrain.terrainData.GetHeight(i2,i),i*space_z);
-						displacedUV[nver++]=new Vector2(i2*1f/resolution,i*1f/resolution);
+						displacedUV[nver++]=new Vector2(i2*1f/(resolution-1),i*1f/(resolution-1));
 					}
 				}
 				// Each cell below and to the left of the last row and column adds two triangles
