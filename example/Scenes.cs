@@ -137,10 +137,6 @@ public static class Scenes
 		chopper.xMax = 100;
 		chopper.yMin = 0;
 		chopper.yMax = 50;
-		chopper.healthBar = health;
-		chopper.fuelBar = fuel;
-		chopper.passengerOnboard = passengers;
-		chopper.engineStall = stall;
 		chopper.HelicopterModel = Obj("Model", heli);
 		chopper.crashModel = Obj("CrashModel", heli, false);
 		chopper.smoke = Particles("Smoke", heli);

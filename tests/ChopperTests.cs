@@ -93,6 +93,7 @@ public class ChopperTests : World
 		Assert.Equal("engineDown", Voice);
 		Frames(60);
 		Assert.Equal("pullUpPullUp", Voice);
+		Assert.Equal(1, Scenes.achievement.darkCloud);
 		for (int i = 0; i < 9; i++)
 		{
 			c.KickStartEngine();
@@ -166,7 +167,6 @@ public class ChopperTests : World
 		var a = o.AddComponent<CsharpChopperAcce>();
 		Scenes.Clips(a);
 		(a.xMin, a.xMax, a.yMax, a.XForce, a.YForce) = (-100, 100, 50, 10, 10);
-		(a.healthBar, a.fuelBar, a.engineStall, a.passengerOnboard) = (Health, Fuel, Scenes.stall, Scenes.passengers);
 		a.smoke = Scenes.Obj("Smoke", o).AddComponent<ParticleSystem>();
 		a.dustCloud = Scenes.Obj("Dust", o).AddComponent<ParticleSystem>();
 		a.HelicopterModel = Scenes.Obj("Model", o);
@@ -180,7 +180,7 @@ public class ChopperTests : World
 		Engine.SetAcceleration(new Vector3(.3f, .5f, -.8f));
 		Frames(30);
 		Assert.True(o.transform.position.x > .5f && o.transform.position.y > 10.3f);
-		Assert.Equal(98, Fuel.valueCurrent);
+		Assert.Equal(99, Fuel.valueCurrent);
 		Scenes.menu.totalCivilian = 2;
 		a.CivilianOnBoard();
 		Engine.Collide(body, Scenes.baseGround, Vector3.up * .5f);
@@ -188,11 +188,20 @@ public class ChopperTests : World
 		Frames(60);
 		Assert.NotNull(GameObject.Find("Rescued(Clone)"));
 		Assert.Equal(1, Scenes.menu.civilianSaved);
+		// Empty fuel spins the crash once; a hard hit, then no health, explode once.
+		Fuel.valueCurrent = 0;
+		Frames(2);
+		var yaw = o.transform.localEulerAngles.y;
+		Frames(5);
+		Assert.Equal(yaw, o.transform.localEulerAngles.y);
+		a.shipExplosions.tag = "Explosion";
 		Engine.Collide(body, Scenes.baseGround, Vector3.up * 10);
+		Health.valueCurrent = 0;
 		Assert.True(a.crashModel.activeSelf);
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
 		Frames(110);
-		Assert.True(Scenes.menu.loseMenu.activeSelf);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Explosion"));
+		Assert.True(Scenes.menu.loseMenu.activeSelf && a.smoke.isPlaying);
 	}
 
 	[Fact]
@@ -270,7 +279,7 @@ public class ChopperTests : World
 		Frames(30);
 		Assert.True(c.haveFuel && c.noPower && c.lowFuelText.activeSelf);
 		Assert.Equal("maydayMaydayMayday", Voice);
-		Assert.NotEqual(0, c.transform.localEulerAngles.y, 1);
+		Assert.Equal(240, c.transform.localEulerAngles.y, 1);
 		Engine.Trigger(Scenes.chopperBody, Thing("Ocean"));
 		Assert.Equal("mayday", Voice);
 		Assert.True(c.crashModel.activeSelf && c.disableControl);
@@ -298,7 +307,6 @@ public class ChopperTests : World
 	{
 		var bar = Make<EnergyBar>("EngineStall");
 		var s = Make<CsEngineStall>();
-		s.engineStall = bar;
 		Engine.SetKey("z", true);
 		Frames(2);
 		s.KickStartEngine();

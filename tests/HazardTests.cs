@@ -100,6 +100,7 @@ public class HazardTests : World
 		Assert.True(fb.fireZone.enabled && fb.fireLight.intensity == 4);
 		Near(line.GetPosition(1), P(0, -10));
 		Frames(10, 0.1f);
+		Assert.True(ls.thunderLight.intensity < 0.1f);
 		Assert.False(jl.lightningZone.enabled);
 		Frames(20, 0.1f);
 		Assert.True(ls.lightningZone.enabled && ls.lightningStrike.isPlaying);

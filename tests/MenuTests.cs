@@ -226,13 +226,13 @@ public class MenuTests : World
 	{
 		var m = Level(L("L1"), L("L2"));
 		Assert.Contains("rewardedVideoZone shown", Out(() => m.ShowRewardAd()));
-		Time.timeScale = 0.5f;
+		m.Win();
 		var o = Out(() => m.ShowAd());
 		Assert.Contains("Ad", o);
 		Assert.Contains("shown", o);
 		Assert.Equal(0, Time.timeScale);
 		Engine.Frame();
-		Assert.Equal(0.5f, Time.timeScale);
+		Assert.Equal(1, Time.timeScale);
 		Assert.Equal("L2", Engine.LoadedScene);
 	}
 
@@ -304,6 +304,7 @@ public class MenuTests : World
 		Frames(110);
 		Assert.Equal(0, Time.timeScale);
 		t.NextTutorial();
+		Engine.Frame();
 		Assert.True(t.tutorialScreenSecond.activeSelf && !t.tutorialScreen.activeSelf);
 		t.ThirdTutorial();
 		Assert.True(t.tutorialScreenThird.activeSelf && !t.tutorialScreenSecond.activeSelf);

@@ -102,6 +102,8 @@ public class MissionTests : World
 		debris.GUI = Scenes.menu;
 		var box = Scenes.Box(debris.gameObject, Vector3.one);
 		var body = Scenes.chopper.GetComponent<Rigidbody>();
+		// A second, free piece leaves the carried one's weight alone.
+		Object.Instantiate(debris, Vector3.right * 30, Quaternion.identity);
 		Engine.Frame();
 		foreach (var drop in new System.Action[] {
 			() => Engine.Collide(box, Scenes.baseGround, Vector3.up * 10), debris.DetachButton, () => Engine.SetButton("Jump", true) })

@@ -44,10 +44,10 @@ public class CsDebris : MonoBehaviour {
 			transform.parent = null;
 			ropeSystem.GameObjectIsAttached = false;
 		}
-		else if (!positionFix)
+		else if (!positionFix && detach)
 		{
-			// Once free and Jump is released, the rope flag clears and the chopper mass goes back
-			// to 1000.
+			// Once dropped and Jump is released, the rope flag clears and the chopper mass goes back
+			// to 1000. Debris that was not dropped leaves them to the carried one.
 			detach = false;
 			ropeSystem.debris = false;
             chopper.GetComponent<Rigidbody>().mass = 1000;

@@ -7,7 +7,7 @@ public class CsEngineStall : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		EnergyBar engineStall = GameObject.FindWithTag ("EngineStall").GetComponent<EnergyBar>();
+		engineStall = GameObject.FindWithTag ("EngineStall").GetComponent<EnergyBar>();
 	}
 	
 	// Update is called once per frame

@@ -44,8 +44,12 @@ public class CsFireBurst : MonoBehaviour
             yield return new WaitForSeconds(timeOn);
             fireZone.enabled = false;
             fireBurst.Stop();
-            fireLight.intensity = Mathf.Lerp(fireLight.intensity, targetIntensity, fadeSpeed * Time.deltaTime);
-            yield return new WaitForSeconds(timeOff);
+            // The light fades toward the low intensity each frame of the off period.
+            for (float wait = 0; wait < timeOff; wait += Time.deltaTime)
+            {
+                fireLight.intensity = Mathf.Lerp(fireLight.intensity, targetIntensity, fadeSpeed * Time.deltaTime);
+                yield return null;
+            }
         }
     }
 

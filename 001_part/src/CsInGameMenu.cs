@@ -272,12 +272,11 @@ public class CsInGameMenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// Waits one frame so isShowing can turn true, then waits for the ad to close before restoring
-    /// time and loading the next level.
+    /// Waits one frame so isShowing can turn true, then waits for the ad to close before setting
+    /// time back to normal and loading the next level.
     /// </summary>
     IEnumerator WaitForAd()
     {
-        float currentTimeScale = Time.timeScale;
         Time.timeScale = 0f;
 
         yield return null;
@@ -285,7 +284,8 @@ public class CsInGameMenu : MonoBehaviour {
         while (Advertisement.isShowing)
             yield return null;
 
-        Time.timeScale = currentTimeScale;
+        // The next level runs at normal speed, even when the ad was shown from the frozen win menu.
+        Time.timeScale = 1;
         if (MadLevel.hasExtension && MadLevel.CanContinue()) {
 			MadLevel.Continue();
 		} else if (MadLevel.HasNext (MadLevel.Type.Level)) {

@@ -40,8 +40,12 @@ public class CsLightningStrike : MonoBehaviour
             lightningZone.enabled = false;
             ligthningHit.Stop();
             lightningStrike.Stop();
-            thunderLight.intensity = Mathf.Lerp(thunderLight.intensity, targetIntensity, fadeSpeed * Time.deltaTime);
-            yield return new WaitForSeconds(lightningTime);
+            // The light fades toward the low intensity each frame of the wait.
+            for (float wait = 0; wait < lightningTime; wait += Time.deltaTime)
+            {
+                thunderLight.intensity = Mathf.Lerp(thunderLight.intensity, targetIntensity, fadeSpeed * Time.deltaTime);
+                yield return null;
+            }
         }
     }
 

@@ -51,8 +51,6 @@ public class CsSlideDownRope : MonoBehaviour
         while(elapseTime<time)
         {
            
-            // Uses unclamped time, so on the last frame the soldier may stop slightly short of
-            // endPos.
             transform.position = Vector3.Lerp(startingPos,endPos.position, (elapseTime/time));
 
 
@@ -61,6 +59,7 @@ public class CsSlideDownRope : MonoBehaviour
             elapseTime += Time.deltaTime;
             yield return null;
         }
+        transform.position = new Vector3(rope.position.x, endPos.position.y, endPos.position.z);
 
         
 

@@ -58,13 +58,13 @@ public GameObject flare;
 
 
 
-// Runs every frame while the raft is gone and the soldier is unattached, so a new CasualtyDead
-// coroutine starts each frame until Lose ends the scene. The Equals(null) test also catches a raft
-// that was destroyed but whose reference is still held.
+// Once the raft is gone and the soldier is unattached, CasualtyDead starts once: Update stops. The
+// Equals(null) test also catches a raft that was destroyed but whose reference is still held.
 if (liferaft == null && soldierAttached == false || liferaft.Equals(null) && soldierAttached == false)
 
 		{
 		StartCoroutine("CasualtyDead");
+		enabled = false;
 		}
 
 	}

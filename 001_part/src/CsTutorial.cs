@@ -14,7 +14,7 @@ public GameObject tutorialDialogue;
 void Update()
 		{
 
-		// A new coroutine starts every frame, and the first screen only shows while
+		// A new coroutine starts every frame until the first screen shows, once
 		// tutorialDialogue is unassigned or destroyed.
 		StartCoroutine("TutorialScreen");
 
@@ -27,6 +27,9 @@ void Update()
 			{
 
 		tutorialScreen.SetActive(true);
+
+		// Update stops here, so the screen is shown once and the later screens can follow.
+		enabled = false;
 
 		yield return new WaitForSeconds(2);
 
@@ -61,7 +64,6 @@ void Update()
 
 		Time.timeScale = 1;
 
-		// Destroying this object stops the per-frame coroutine restarts.
 		Destroy (gameObject);
 
 		}

@@ -137,10 +137,10 @@ public class CsharpChopper : MonoBehaviour
 		// Physics never tilts the body; turns are shown only through animations.
 		GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
 		animationTurnRight = true;
-		EnergyBar healthBar = GameObject.FindWithTag("HealthBar").GetComponent<EnergyBar>();
-		EnergyBar fuelBar = GameObject.FindWithTag("FuelBar").GetComponent<EnergyBar>();
-		EnergyBar passengerOnboard  = GameObject.FindWithTag("PassengerOnboard").GetComponent<EnergyBar>();
-		EnergyBar engineStall  = GameObject.FindWithTag("EngineStall").GetComponent<EnergyBar>();		
+		healthBar = GameObject.FindWithTag("HealthBar").GetComponent<EnergyBar>();
+		fuelBar = GameObject.FindWithTag("FuelBar").GetComponent<EnergyBar>();
+		passengerOnboard = GameObject.FindWithTag("PassengerOnboard").GetComponent<EnergyBar>();
+		engineStall = GameObject.FindWithTag("EngineStall").GetComponent<EnergyBar>();		
 		dialogue = GameObject.FindWithTag("DialogController");
 	}
 
@@ -253,10 +253,10 @@ public class CsharpChopper : MonoBehaviour
 		}
 		
 		
-		// DisabledHelicopter pins the bar at zero, so this repeats every physics step until the
-		// first tap in KickStartEngine lifts it. The stall state itself lasts until the bar is
-		// full.
-		if(engineStall.valueCurrent <= 0 )
+		// An empty bar stalls the engine once; engineDown, set by the stall, keeps this from
+		// repeating until KickStartEngine restarts it. The stall state itself lasts until the bar
+		// is full.
+		if(engineStall.valueCurrent <= 0 && !engineDown)
 		{
 					noPower = true;
 					DisabledHelicopter ();
@@ -280,7 +280,7 @@ public class CsharpChopper : MonoBehaviour
 		
 		}
 		
-		// The crash flag limits the explosion and its sound to once.
+		// The crash flag limits the explosion, its sound and the crash to once.
 		if(healthBar.valueCurrent <= 0)
 		{
 				if(!crash)
@@ -288,8 +288,8 @@ public class CsharpChopper : MonoBehaviour
 				Instantiate(shipExplosions, transform.position, Quaternion.identity);
 				GetComponent<AudioSource>().PlayOneShot(explosionSound);
 				crash = true;
-				}
 				StartCoroutine("Explode");
+				}
 			
 		}
 		
@@ -786,7 +786,7 @@ public class CsharpChopper : MonoBehaviour
 			fuelTimer -= fuelBurnSpeed;
 				}
 				
-				if(fuelBar.valueCurrent <= 0)
+				if(fuelBar.valueCurrent <= 0 && !haveFuel)
 				{
 					haveFuel = true;
 					StartCoroutine("CrashHelicopter");

@@ -16,6 +16,7 @@ public class CsharpChopperAcce : MonoBehaviour
 	public float yMax;
 	public float zClampPosition;
 	public bool haveFuel;
+	public bool crash;
 	public float fuelTimer;
 	public EnergyBar healthBar;
 	public EnergyBar fuelBar;
@@ -105,10 +106,10 @@ public class CsharpChopperAcce : MonoBehaviour
 
 		animationTurnRight = true;
 
-		EnergyBar HealthBar = GameObject.FindWithTag("HealthBar").GetComponent<EnergyBar>();
-		EnergyBar FuelBar = GameObject.FindWithTag("FuelBar").GetComponent<EnergyBar>();
-		EnergyBar PassengerOnboard = GameObject.FindWithTag("PassengerOnboard").GetComponent<EnergyBar>();
-		EnergyBar EngineStall = GameObject.FindWithTag("EngineStall").GetComponent<EnergyBar>();
+		healthBar = GameObject.FindWithTag("HealthBar").GetComponent<EnergyBar>();
+		fuelBar = GameObject.FindWithTag("FuelBar").GetComponent<EnergyBar>();
+		passengerOnboard = GameObject.FindWithTag("PassengerOnboard").GetComponent<EnergyBar>();
+		engineStall = GameObject.FindWithTag("EngineStall").GetComponent<EnergyBar>();
 
 		dialogue = GameObject.FindWithTag("DialogController");
 	}
@@ -179,7 +180,6 @@ public class CsharpChopperAcce : MonoBehaviour
 			if (haveFuel == false) 
 			{
 				GetComponent<Rigidbody>().AddForce (new Vector3 (0, directionH));
-				Fuel ();
 			}
 			if (IsGrounded ()) 
 			{
@@ -192,7 +192,8 @@ public class CsharpChopperAcce : MonoBehaviour
 		{ 
 		}
 
-		if(healthBar.valueCurrent <= 0)
+		// The crash flag, set by Explode, starts the explosion once.
+		if(healthBar.valueCurrent <= 0 && !crash)
 		{
 			StartCoroutine ("Explode");
 		}
@@ -420,6 +421,7 @@ public class CsharpChopperAcce : MonoBehaviour
 
 	IEnumerator Explode()
 	{
+		crash = true;
 		darkCloud = true;
 
 		Instantiate(shipExplosions, transform.position, transform.rotation);
@@ -494,7 +496,7 @@ public class CsharpChopperAcce : MonoBehaviour
 			fuelTimer -= fuelBurnSpeed;
 		}
 
-		if(fuelBar.valueCurrent <= 0)
+		if(fuelBar.valueCurrent <= 0 && !haveFuel)
 		{
 			haveFuel = true;
 
