@@ -76,7 +76,11 @@ public class ChopperTests : World
 		Assert.True(c.crashModel.activeSelf && c.smoke.isPlaying && c.sparks.isPlaying && c.alarmDanger.activeSelf);
 		Assert.False(c.HelicopterModel.activeSelf);
 		Assert.False(Scenes.menu.loseMenu.activeSelf);
-		Frames(60);
+		// The hit and one explosion pulse once each by 0.3 s; an explosion each step would add more.
+		var pulses = Engine.Vibrations;
+		Frames(15);
+		Assert.Equal(pulses + 2, Engine.Vibrations);
+		Frames(45);
 		Assert.True(Scenes.menu.loseMenu.activeSelf);
 		Assert.Equal(0, Time.timeScale);
 	}
