@@ -12,8 +12,8 @@ public class Attach : MonoBehaviour
 	{
 		if (Input.GetKeyDown("r") && isConnected)
 		{
-			Debug.Log((object)"yeah");
-			((Component)this).transform.parent = null;
+			Debug.Log("yeah");
+			transform.parent = null;
 			isConnected = false;
 		}
 	}
@@ -25,10 +25,10 @@ public class Attach : MonoBehaviour
 		{
 			// Parenting before copying the cube's pose makes this object follow the cube from then
 			// on.
-			Debug.Log((object)"hit");
-			((Component)this).transform.parent = cube.transform;
-			((Component)this).transform.position = cube.transform.position;
-			((Component)this).transform.rotation = cube.transform.rotation;
+			Debug.Log("hit");
+			transform.parent = cube.transform;
+			transform.position = cube.transform.position;
+			transform.rotation = cube.transform.rotation;
 			isConnected = true;
 		}
 	}

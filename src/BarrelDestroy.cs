@@ -14,14 +14,14 @@ public class BarrelDestroy : MonoBehaviour
 	/// </summary>
 	public virtual void Update() //Runs every frame
 	{
-		((Component)this).transform.Rotate(Vector3.right * speed * Time.deltaTime);
-		((Component)this).transform.Rotate(Vector3.forward * speed * Time.deltaTime);
+		transform.Rotate(Vector3.right * speed * Time.deltaTime);
+		transform.Rotate(Vector3.forward * speed * Time.deltaTime);
 	}
 
 	public virtual void OnCollisionEnter(Collision collision) //Sent when an incoming collider makes contact with this object's collider.
 	{
 		// Any contact destroys the barrel.
-		UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject);
+		Destroy(gameObject);
 	}
 
 	public float speed;

@@ -17,7 +17,7 @@ public class BarrelExplosion : MonoBehaviour
 		{
 			FireBarrel();
 			barrelLaunch = true;
-			((MonoBehaviour)this).StartCoroutine(BarrelLaunched());
+			StartCoroutine(BarrelLaunched());
 		}
 	}
 
@@ -25,15 +25,15 @@ public class BarrelExplosion : MonoBehaviour
 	{
 		// The barrel prefab needs a Rigidbody. It gets one push of 1000 along the launcher's local
 		// right.
-		Transform val = (Transform)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)barrel, ((Component)this).transform.position, ((Component)this).transform.rotation);
-		((Component)val).GetComponent<Rigidbody>().AddForce(((Component)this).transform.right * 1000f);
+		Transform val = Instantiate(barrel, transform.position, transform.rotation);
+		val.GetComponent<Rigidbody>().AddForce(transform.right * 1000f);
 	}
 
 	public virtual IEnumerator BarrelLaunched()
 	{
 		if (barrelLaunch)
 		{
-			yield return (object)new WaitForSeconds(nextBarrel);
+			yield return new WaitForSeconds(nextBarrel);
 			barrelLaunch = false;
 		}
 	}

@@ -7,8 +7,8 @@ public class HeliConrolTest : MonoBehaviour
 	public virtual void Start() //Called in the first frame
 	{
 		// Half the collider's height, so the ground ray reaches just past the bottom.
-		distToGround = ((Component)this).GetComponent<Collider>().bounds.extents.y;
-		((Component)this).GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+		distToGround = GetComponent<Collider>().bounds.extents.y;
+		GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
 		// Starting with this true stops the right-turn clip from playing on the first right input.
 		animationTurnRight = true;
 	}
@@ -18,42 +18,42 @@ public class HeliConrolTest : MonoBehaviour
 		// Sideways force works only while airborne. Up and down work at all times.
 		if (!IsGrounded())
 		{
-			if ((double)Input.GetAxis("Horizontal") > 0.0)
+			if (Input.GetAxis("Horizontal") > 0f)
 			{
-				((Component)this).GetComponent<Rigidbody>().AddForce(right, 0f, 0f);
-				if (!animationTurnRight && !(((Component)this).GetComponent<Rigidbody>().velocity.magnitude < 10f))
+				GetComponent<Rigidbody>().AddForce(right, 0f, 0f);
+				if (!animationTurnRight && !(GetComponent<Rigidbody>().velocity.magnitude < 10f))
 				{
-					((Component)this).GetComponent<Animation>().Play("HeliTurnRight");
+					GetComponent<Animation>().Play("HeliTurnRight");
 					// Each turn clip plays once per change of direction, not every frame.
 					animationTurnRight = true;
 					animationTurnLeft = false;
 				}
 			}
-			if ((double)Input.GetAxis("Horizontal") < 0.0)
+			if (Input.GetAxis("Horizontal") < 0f)
 			{
-				((Component)this).GetComponent<Rigidbody>().AddForce(left, 0f, 0f);
-				if (!animationTurnLeft && !(((Component)this).GetComponent<Rigidbody>().velocity.magnitude < 10f))
+				GetComponent<Rigidbody>().AddForce(left, 0f, 0f);
+				if (!animationTurnLeft && !(GetComponent<Rigidbody>().velocity.magnitude < 10f))
 				{
-					((Component)this).GetComponent<Animation>().Play("HeliTurnLeft");
+					GetComponent<Animation>().Play("HeliTurnLeft");
 					animationTurnLeft = true;
 					animationTurnRight = false;
 				}
 			}
 		}
-		if ((double)Input.GetAxis("Vertical") < 0.0)
+		if (Input.GetAxis("Vertical") < 0f)
 		{
-			((Component)this).GetComponent<Rigidbody>().AddForce(0f, down, 0f);
+			GetComponent<Rigidbody>().AddForce(0f, down, 0f);
 		}
-		if ((double)Input.GetAxis("Vertical") > 0.0)
+		if (Input.GetAxis("Vertical") > 0f)
 		{
-			((Component)this).GetComponent<Rigidbody>().AddForce(0f, up, 0f);
+			GetComponent<Rigidbody>().AddForce(0f, up, 0f);
 		}
 	}
 
 	public virtual bool IsGrounded()
 	{
 		// The 0.1 margin counts the helicopter as grounded when it sits slightly above a surface.
-		return Physics.Raycast(((Component)this).transform.position, -Vector3.up, distToGround + 0.1f);
+		return Physics.Raycast(transform.position, -Vector3.up, distToGround + 0.1f);
 	}
 
 	public float down;

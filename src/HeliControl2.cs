@@ -24,20 +24,20 @@ public class HeliControl2 : MonoBehaviour
     {
         if (!(Input.GetAxis("Horizontal") <= 0f))
         {
-            ((Component) this).transform.Translate((Vector3.right*speedHor)*Time.deltaTime, Space.World);
+            transform.Translate((Vector3.right*speedHor)*Time.deltaTime, Space.World);
         }
         if (!(Input.GetAxis("Horizontal") >= 0f))
         {
-            ((Component) this).transform.Translate((Vector3.left*speedHor)*Time.deltaTime, Space.World);
+            transform.Translate((Vector3.left*speedHor)*Time.deltaTime, Space.World);
         }
         // Negative Vertical input moves up and positive input moves down.
         if (!(Input.GetAxis("Vertical") >= 0f))
         {
-            ((Component) this).transform.Translate((Vector3.up*speedVert)*Time.deltaTime, Space.World);
+            transform.Translate((Vector3.up*speedVert)*Time.deltaTime, Space.World);
         }
         if (!(Input.GetAxis("Vertical") <= 0f))
         {
-            ((Component) this).transform.Translate((Vector3.down*speedVert)*Time.deltaTime, Space.World);
+            transform.Translate((Vector3.down*speedVert)*Time.deltaTime, Space.World);
         }
     }
 

@@ -16,13 +16,13 @@ public class JS_Cable : MonoBehaviour
         // still read. The return stops the second check from showing it again in the same frame.
         if (isActivated && Input.GetKeyDown("m"))
         {
-            ((Component) this).GetComponent<Renderer>().enabled = false;
+            GetComponent<Renderer>().enabled = false;
             isActivated = false;
             return;
         }
         if (!isActivated && Input.GetKeyDown("m"))
         {
-            ((Component) this).GetComponent<Renderer>().enabled = true;
+            GetComponent<Renderer>().enabled = true;
             isActivated = true;
         }
     }

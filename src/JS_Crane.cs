@@ -14,7 +14,7 @@ public class JS_Crane : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        ((Component) this).GetComponent<Animation>().Play("Anim_CraneSpin");
+        GetComponent<Animation>().Play("Anim_CraneSpin");
     }
 
     public static void Main()

@@ -20,7 +20,7 @@ public class JS_FireBurst : MonoBehaviour
     public virtual void Start()
     {
         // Starts in step with the collider's current state rather than a fixed value.
-        colliderBox = ((Component) fireZone).GetComponent<Collider>().enabled;
+        colliderBox = fireZone.GetComponent<Collider>().enabled;
         StartCoroutine(FireLeak());
     }
 
@@ -35,7 +35,7 @@ public class JS_FireBurst : MonoBehaviour
             yield return new WaitForSeconds(5f);
             colliderBox = !colliderBox;
             Fire();
-            ((Component) fireZone).GetComponent<Collider>().enabled = colliderBox;
+            fireZone.GetComponent<Collider>().enabled = colliderBox;
         }
     }
 

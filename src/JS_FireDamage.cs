@@ -20,9 +20,9 @@ public class JS_FireDamage : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter(Collider other)
     {
-        if (((Component) other).gameObject.tag == "Player")
+        if (other.gameObject.tag == "Player")
         {
-            ((Component) other).gameObject.BroadcastMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
+            other.gameObject.BroadcastMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
         }
     }
 

@@ -13,7 +13,7 @@ public class JS_Flood : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        ((Component) this).transform.Translate(0f, 0.5f*Time.deltaTime, 0f, Space.World);
+        transform.Translate(0f, 0.5f*Time.deltaTime, 0f, Space.World);
     }
 
     public static void Main()

@@ -33,7 +33,7 @@ public class JS_FuelGauge : MonoBehaviour
         var num = newFuelAmount*0.01f;
         var num2 = Mathf.Lerp(stopAngle, topAngle, num);
         GUIUtility.RotateAroundPivot(num2, vector);
-        GUI.DrawTexture(new Rect(vector.x, (vector.y - ((int) needleTexture.height/2)), needleTexture.width, needleTexture.height), needleTexture);
+        GUI.DrawTexture(new Rect(vector.x, (vector.y - needleTexture.height/2), needleTexture.width, needleTexture.height), needleTexture);
         GUI.matrix = matrix4x;
     }
 

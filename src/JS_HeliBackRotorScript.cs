@@ -15,7 +15,7 @@ public class JS_HeliBackRotorScript : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        ((Component) this).transform.Rotate(spinSpeed*Time.deltaTime, 0f, 0f);
+        transform.Rotate(spinSpeed*Time.deltaTime, 0f, 0f);
     }
 
     public static void Main()

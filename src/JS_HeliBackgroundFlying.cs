@@ -13,7 +13,7 @@ public class JS_HeliBackgroundFlying : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        ((Component) this).transform.Translate(-10f*Time.deltaTime, 0f, 0f);
+        transform.Translate(-10f*Time.deltaTime, 0f, 0f);
     }
 
     public static void Main()

@@ -15,7 +15,7 @@ public class JS_HeliScript : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        ((Component) this).transform.Rotate(0f, spinSpeed*Time.deltaTime, 0f);
+        transform.Rotate(0f, spinSpeed*Time.deltaTime, 0f);
     }
 
     public static void Main()

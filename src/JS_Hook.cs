@@ -20,7 +20,7 @@ public class JS_Hook : MonoBehaviour
         // Only contact with a Player-tagged object reparents this hook so it follows the player.
         if (col.gameObject.tag == "Player")
         {
-            ((Component) this).transform.parent = player;
+            transform.parent = player;
         }
     }
 

@@ -18,7 +18,7 @@ public class JS_Lightning : MonoBehaviour
 
     public virtual void Start()
     {
-        lineRenderer = (LineRenderer) ((Component) this).gameObject.GetComponent(typeof (LineRenderer));
+        lineRenderer = GetComponent<LineRenderer>();
         lineRenderer.SetPosition(0, origin.position);
         lineRenderer.SetWidth(0.45f, 0.45f);
         // dist is measured once here, so moving the endpoints later changes the line's direction

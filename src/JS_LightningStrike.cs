@@ -22,7 +22,7 @@ public class JS_LightningStrike : MonoBehaviour
     public virtual void Start()
     {
         // Starts in step with the collider's current state, so the first toggle inverts it.
-        colliderBox = ((Component) lightningZone).GetComponent<Collider>().enabled;
+        colliderBox = lightningZone.GetComponent<Collider>().enabled;
         StartCoroutine(ThunderHit());
     }
 
@@ -33,7 +33,7 @@ public class JS_LightningStrike : MonoBehaviour
             yield return new WaitForSeconds(2f);
             colliderBox = !colliderBox;
             Thunder();
-            ((Component) lightningZone).GetComponent<Collider>().enabled = colliderBox;
+            lightningZone.GetComponent<Collider>().enabled = colliderBox;
         }
     }
 

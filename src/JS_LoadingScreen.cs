@@ -43,7 +43,7 @@ public class JS_LoadingScreen : MonoBehaviour
         background.SetActive(true);
         text.SetActive(true);
         progressBar.SetActive(true);
-        progressBar.transform.localScale = new Vector3((float) loadProgress, progressBar.transform.localScale.y, progressBar.transform.localScale.z);
+        progressBar.transform.localScale = new Vector3(loadProgress, progressBar.transform.localScale.y, progressBar.transform.localScale.z);
         text.GetComponent<GUIText>().text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Loading ", loadProgress), "%");
         while (!async.isDone)
         {

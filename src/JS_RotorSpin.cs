@@ -13,7 +13,7 @@ public class JS_RotorSpin : MonoBehaviour
     /// </summary>
     public virtual void FixedUpdate()
     {
-        ((Component) this).transform.Rotate(0f, 0f, 600f*Time.deltaTime);
+        transform.Rotate(0f, 0f, 600f*Time.deltaTime);
     }
 
     public static void Main()

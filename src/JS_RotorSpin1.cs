@@ -13,7 +13,7 @@ public class JS_RotorSpin1 : MonoBehaviour
     /// </summary>
     public virtual void FixedUpdate()
     {
-        ((Component) this).transform.Rotate(0f, -300f*Time.deltaTime, 0f);
+        transform.Rotate(0f, -300f*Time.deltaTime, 0f);
     }
 
     public static void Main()

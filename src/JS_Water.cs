@@ -31,7 +31,7 @@ public class JS_Water : MonoBehaviour
         var num = 0;
         while (num++ < maxWaterRelease)
         {
-            UnityEngine.Object.Instantiate(water, cube.position, cube.rotation);
+            Instantiate(water, cube.position, cube.rotation);
         }
     }
 

@@ -7,7 +7,7 @@ public class JS_WaterDestroy : MonoBehaviour
 	public virtual void Start() //Called in the first frame
 	{
 		// The object removes itself five seconds after it starts, whether or not anything was hit.
-		UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject, (float)5);
+		Destroy(gameObject, 5f);
 	}
 
 	public virtual void Update() //Runs every frame
@@ -21,8 +21,8 @@ public class JS_WaterDestroy : MonoBehaviour
 		{
 			// DontRequireReceiver lets particles hit objects that have no ApplyDamage method
 			// without raising an error.
-			other.gameObject.BroadcastMessage("ApplyDamage", (object)damage, SendMessageOptions.DontRequireReceiver);
-			Debug.Log((object)"fire");
+			other.gameObject.BroadcastMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
+			Debug.Log("fire");
 		}
 	}
 

@@ -41,7 +41,7 @@ public class JS_Watertank : MonoBehaviour
         {
             StartCoroutine(BurstWater());
             waterEmpty = true;
-            ((Component) this).GetComponent<AudioSource>().PlayOneShot(waterSound);
+            GetComponent<AudioSource>().PlayOneShot(waterSound);
         }
         if (Input.GetKey("q"))
         {
@@ -52,17 +52,17 @@ public class JS_Watertank : MonoBehaviour
         if (positionFix)
         {
             var num = -0.5f;
-            var position = ((Component) this).transform.position;
+            var position = transform.position;
             position.z = num;
-            ((Component) this).transform.position = position;
+            transform.position = position;
             var num2 = hook.transform.position.x;
-            var position2 = ((Component) this).transform.position;
+            var position2 = transform.position;
             position2.x = num2;
-            ((Component) this).transform.position = position2;
+            transform.position = position2;
             var num3 = hook.transform.position.y;
-            var position3 = ((Component) this).transform.position;
+            var position3 = transform.position;
             position3.y = num3;
-            ((Component) this).transform.position = position3;
+            transform.position = position3;
         }
     }
 
@@ -84,13 +84,13 @@ public class JS_Watertank : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider hitInfo)
     {
-        if (((Component) hitInfo).gameObject.tag == "Hook")
+        if (hitInfo.gameObject.tag == "Hook")
         {
-            ((Component) this).transform.parent = hook.transform;
+            transform.parent = hook.transform;
             positionFix = true;
         }
         // Checked separately from Hook, so the tank can be filled whether or not it is attached.
-        if (((Component) hitInfo).gameObject.tag == "Ocean")
+        if (hitInfo.gameObject.tag == "Ocean")
         {
             waterEmpty = false;
         }
@@ -112,18 +112,18 @@ public class JS_Watertank : MonoBehaviour
     /// </summary>
     public virtual void Respawn()
     {
-        ((Component) this).transform.parent = null;
+        transform.parent = null;
         positionFix = false;
         releaseWater = false;
-        ((Component) this).GetComponent<Rigidbody>().velocity = Vector3.zero;
-        ((Component) this).GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
-        ((Component) this).transform.position = ((Component) respawnPoint).transform.position;
-        ((Component) this).transform.rotation = Quaternion.identity;
+        GetComponent<Rigidbody>().velocity = Vector3.zero;
+        GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
+        transform.position = respawnPoint.transform.position;
+        transform.rotation = Quaternion.identity;
     }
 
     public virtual void CreateWater()
     {
-        UnityEngine.Object.Instantiate(water, waterBucket.position, waterBucket.rotation);
+        Instantiate(water, waterBucket.position, waterBucket.rotation);
     }
 
     public static void Main()

@@ -9,7 +9,7 @@ public class LifeBoat : MonoBehaviour
 	/// </summary>
 	public virtual void Start() //Called in the first frame
 	{
-		((Component)this).GetComponent<Rigidbody>().centerOfMass = new Vector3(0f, centerMassWeight, 0f);
+		GetComponent<Rigidbody>().centerOfMass = new Vector3(0f, centerMassWeight, 0f);
 	}
 
 	public float centerMassWeight;

@@ -40,10 +40,10 @@ public class RadarArrows : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        cam = (Camera) ((Component) this).gameObject.GetComponent(typeof (Camera));
+        cam = GetComponent<Camera>();
         if (cam)
         {
-            if ((bool) ((UnityEngine.Object) arrow))
+            if (arrow)
             {
                 errorless = true;
                 return;

@@ -16,7 +16,7 @@ public class ScrollUV : MonoBehaviour
     {
         float num = Time.time*scrollSpeed_X;
         float num2 = Time.time*scrollSpeed_Y;
-        ((Component) this).GetComponent<Renderer>().material.mainTextureOffset = new Vector2(num, num2);
+        GetComponent<Renderer>().material.mainTextureOffset = new Vector2(num, num2);
     }
 
     public static void Main()

@@ -10,7 +10,7 @@ public class cubePrefab : MonoBehaviour
 
 	public virtual void Update() //Runs every frame
 	{
-		((Component)this).transform.Translate(Vector3.right * speed * Time.deltaTime);
+		transform.Translate(Vector3.right * speed * Time.deltaTime);
 	}
 
 	public virtual void OnCollisionEnter(Collision hitInfo)
@@ -18,7 +18,7 @@ public class cubePrefab : MonoBehaviour
 		// Only an object tagged baseDoor removes the cube.
 		if (hitInfo.gameObject.tag == "baseDoor")
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject);
+			Destroy(gameObject);
 		}
 	}
 

@@ -15,7 +15,7 @@ public class k : MonoBehaviour
     {
         float num = Time.time*scrollX;
         float num2 = Time.time*scrollY;
-        ((Component) this).GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(num, num2));
+        GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(num, num2));
     }
 
     public static void Main()

@@ -8,7 +8,7 @@ public class test : MonoBehaviour
 	{
 		// In FixedUpdate, deltaTime is the physics step, so 200°/s gives 4° per 0.02 s step.
 		Quaternion quaternion = Quaternion.Euler(eulerAngleVelocity * Time.deltaTime);
-		((Component)this).GetComponent<Rigidbody>().MoveRotation(((Component)this).GetComponent<Rigidbody>().rotation * quaternion);
+		GetComponent<Rigidbody>().MoveRotation(GetComponent<Rigidbody>().rotation * quaternion);
 	}
 
 	public Vector3 eulerAngleVelocity;
