@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -44,13 +43,13 @@ public class JS_LoadingScreen : MonoBehaviour
         text.SetActive(true);
         progressBar.SetActive(true);
         progressBar.transform.localScale = new Vector3(loadProgress, progressBar.transform.localScale.y, progressBar.transform.localScale.z);
-        text.GetComponent<GUIText>().text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Loading ", loadProgress), "%");
+        text.GetComponent<GUIText>().text = "Loading " + loadProgress + "%";
         while (!async.isDone)
         {
             // Progress runs from 0 to 1. Times 100 truncated gives a whole percent, so 0.456 shows
             // "Loading 45%".
             loadProgress = (int) (async.progress*100);
-            text.GetComponent<GUIText>().text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Loading ", loadProgress), "%");
+            text.GetComponent<GUIText>().text = "Loading " + loadProgress + "%";
             progressBar.transform.localScale = new Vector3(async.progress, progressBar.transform.localScale.y, progressBar.transform.localScale.z);
             // Yields one frame so the new text and bar width are rendered before the next reading.
             yield return null;
