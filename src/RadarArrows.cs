@@ -66,62 +66,61 @@ public class RadarArrows : MonoBehaviour
         {
             xCenter = cam.pixelWidth/2;
             yCenter = cam.pixelHeight/2;
-            float num = cam.pixelWidth;
-            float num2 = cam.pixelHeight;
-            screenSlope = num2/num;
+            float width = cam.pixelWidth;
+            float height = cam.pixelHeight;
+            screenSlope = height/width;
             halfSize = size/2f;
-            GameObject[] array = GameObject.FindGameObjectsWithTag(tagToFind);
-            GameObject[] array2 = array;
-            for (int i = 0; i < array2.Length; i++)
+            GameObject[] targets = GameObject.FindGameObjectsWithTag(tagToFind);
+            for (int i = 0; i < targets.Length; i++)
             {
                 // The hover offset direction is measured around the camera: 270 gives 90 degrees
                 // here, so cos is 0 and sin is 1, placing the arrow straight up along camera.up.
-                float num3 = hoverAngle - 180f;
+                float angle = hoverAngle - 180f;
                 // Degrees to radians.
-                float d = num3*0.0174532924f;
-                Vector3 vector = (cam.transform.right*Mathf.Cos(d)) + (cam.transform.up*(Mathf.Sin(d)));
-                Vector3 position = (array2[i].transform.position + vector*distanceAbove);
-                Vector3 vector2 = cam.WorldToViewportPoint(position);
+                float radians = angle*Mathf.Deg2Rad;
+                Vector3 hoverOffset = (cam.transform.right*Mathf.Cos(radians)) + (cam.transform.up*(Mathf.Sin(radians)));
+                Vector3 position = (targets[i].transform.position + hoverOffset*distanceAbove);
+                Vector3 viewportPoint = cam.WorldToViewportPoint(position);
                 // Behind the camera the projection comes out mirrored, so x and y are negated
                 // before the edge placement uses them.
-                if (!(vector2.z >= 0f))
+                if (!(viewportPoint.z >= 0f))
                 {
-                    vector2.x = vector2.x*-1f;
-                    vector2.y = vector2.y*-1f;
+                    viewportPoint.x = viewportPoint.x*-1f;
+                    viewportPoint.y = viewportPoint.y*-1f;
                 }
                 // Targets in front of the camera always pass. Targets behind it pass only when
                 // both x and y lie outside the central blindSpot band; 0.5 gives a band from 0.25
                 // to 0.75. A z of exactly 0 is always skipped.
-                if (!(vector2.z > 0f || (vector2.z < 0f && (vector2.x > (0.5f + (blindSpot/2f)) || vector2.x < (0.5f - (blindSpot/2f))) && (vector2.y < (0.5f - (blindSpot/2f)) || vector2.y > (0.5f + (blindSpot/2f))))))
+                if (!(viewportPoint.z > 0f || (viewportPoint.z < 0f && (viewportPoint.x > (0.5f + (blindSpot/2f)) || viewportPoint.x < (0.5f - (blindSpot/2f))) && (viewportPoint.y < (0.5f - (blindSpot/2f)) || viewportPoint.y > (0.5f + (blindSpot/2f))))))
                 {
                     continue;
                 }
-                float num4 = vector2.x*cam.pixelWidth;
+                float screenX = viewportPoint.x*cam.pixelWidth;
                 // Viewport y grows upward and GUI y grows downward, hence the flip.
-                float num5 = cam.pixelHeight - (vector2.y*cam.pixelHeight);
-                if ((vector2.z >= 0f) && (num5 >= 0f) && (num5 <= cam.pixelHeight) && (num4 >= 0f) && num4 <= cam.pixelWidth)
+                float screenY = cam.pixelHeight - (viewportPoint.y*cam.pixelHeight);
+                if ((viewportPoint.z >= 0f) && (screenY >= 0f) && (screenY <= cam.pixelHeight) && (screenX >= 0f) && screenX <= cam.pixelWidth)
                 {
                     if (!hoverOnScreen)
                     {
                         continue;
                     }
-                    float num6 = Mathf.Sin(d)*size;
-                    float num7 = Mathf.Cos(d)*size;
+                    float offsetY = Mathf.Sin(radians)*size;
+                    float offsetX = Mathf.Cos(radians)*size;
                     // Rotate, draw, then rotate back by the opposite angle so later GUI drawing is
                     // not left rotated.
-                    GUIUtility.RotateAroundPivot(-num3 + 180f, new Vector2(num4 + num7, num5 - num6));
-                    Graphics.DrawTexture(new Rect((num4 + num7) - halfSize, (num5 - num6) - halfSize, size, size), arrow);
-                    GUIUtility.RotateAroundPivot(num3 - 180f, new Vector2(num4 + num7, num5 - num6));
+                    GUIUtility.RotateAroundPivot(-angle + 180f, new Vector2(screenX + offsetX, screenY - offsetY));
+                    Graphics.DrawTexture(new Rect((screenX + offsetX) - halfSize, (screenY - offsetY) - halfSize, size, size), arrow);
+                    GUIUtility.RotateAroundPivot(angle - 180f, new Vector2(screenX + offsetX, screenY - offsetY));
                 }
                 else
                 {
                     // This angle runs from the screen centre to the target and turns the edge
                     // arrow toward it.
-                    float num8 = CalculateAngle(cam.pixelWidth/2, cam.pixelHeight/2, num4, num5);
-                    Vector2 vector3 = ProjectToEdge(num4, num5);
-                    GUIUtility.RotateAroundPivot(num8, vector3);
-                    Graphics.DrawTexture(new Rect((vector3.x - halfSize), (vector3.y - halfSize), size, size), arrow);
-                    GUIUtility.RotateAroundPivot(-num8, vector3);
+                    float edgeAngle = CalculateAngle(cam.pixelWidth/2, cam.pixelHeight/2, screenX, screenY);
+                    Vector2 edgePoint = ProjectToEdge(screenX, screenY);
+                    GUIUtility.RotateAroundPivot(edgeAngle, edgePoint);
+                    Graphics.DrawTexture(new Rect((edgePoint.x - halfSize), (edgePoint.y - halfSize), size, size), arrow);
+                    GUIUtility.RotateAroundPivot(-edgeAngle, edgePoint);
                 }
             }
         }
@@ -134,15 +133,15 @@ public class RadarArrows : MonoBehaviour
     /// </summary>
     public virtual float CalculateAngle(float x1, float y1, float x2, float y2)
     {
-        float num = x2 - x1;
-        float num2 = y2 - y1;
-        float num3 = Mathf.Atan(num2/num);
-        float num4 = num3*180f/3.14159274f;
-        if (num < 0f)
+        float dx = x2 - x1;
+        float dy = y2 - y1;
+        float radians = Mathf.Atan(dy/dx);
+        float degrees = radians*180f/Mathf.PI;
+        if (dx < 0f)
         {
-            num4 += 180f;
+            degrees += 180f;
         }
-        return num4;
+        return degrees;
     }
 
     /// <summary>
@@ -151,42 +150,42 @@ public class RadarArrows : MonoBehaviour
     /// </summary>
     public virtual Vector2 ProjectToEdge(float x2, float y2)
     {
-        float num = x2 - cam.pixelWidth/2;
-        float num2 = y2 - cam.pixelHeight/2;
-        float num3 = num2/num;
+        float dx = x2 - cam.pixelWidth/2;
+        float dy = y2 - cam.pixelHeight/2;
+        float slope = dy/dx;
         Vector2 result = new Vector2(0f, 0f);
-        float num4;
+        float scale;
         // A slope within the screen's height/width ratio means the ray leaves through the left or
         // right edge. On 800x600 that limit is 0.75.
-        if (num3 <= screenSlope && num3 >= -screenSlope)
+        if (slope <= screenSlope && slope >= -screenSlope)
         {
             // This scale stretches dx to exactly xCenter - halfSize. At 800 wide with size 30, a
             // dx of 800 gives 385/800 = 0.48125.
-            num4 = (xCenter - halfSize)/num;
-            if (num < 0f)
+            scale = (xCenter - halfSize)/dx;
+            if (dx < 0f)
             {
                 result.x = halfSize;
-                num4 *= -1f;
+                scale *= -1f;
             }
             else
             {
                 result.x = cam.pixelWidth - halfSize;
             }
-            result.y = yCenter + num2*num4;
+            result.y = yCenter + dy*scale;
         }
         else
         {
-            num4 = (yCenter - halfSize)/num2;
-            if (num2 < 0f)
+            scale = (yCenter - halfSize)/dy;
+            if (dy < 0f)
             {
                 result.y = halfSize;
-                num4 *= -1f;
+                scale *= -1f;
             }
             else
             {
                 result.y = cam.pixelHeight - halfSize;
             }
-            result.x = xCenter + num*num4;
+            result.x = xCenter + dx*scale;
         }
         return result;
     }

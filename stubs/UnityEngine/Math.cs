@@ -243,6 +243,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = (float)Math.PI / 180;
 		public const float Rad2Deg = 180 / (float)Math.PI;
 
