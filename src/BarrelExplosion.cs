@@ -25,8 +25,8 @@ public class BarrelExplosion : MonoBehaviour
 	{
 		// The barrel prefab needs a Rigidbody. It gets one push of 1000 along the launcher's local
 		// right.
-		Transform val = Instantiate(barrel, transform.position, transform.rotation);
-		val.GetComponent<Rigidbody>().AddForce(transform.right * 1000f);
+		Transform launchedBarrel = Instantiate(barrel, transform.position, transform.rotation);
+		launchedBarrel.GetComponent<Rigidbody>().AddForce(transform.right * 1000f);
 	}
 
 	public virtual IEnumerator BarrelLaunched()

@@ -502,7 +502,7 @@ public class CsharpChopper : MonoBehaviour
 	
 	IEnumerator RightTurnAnimation()
 	{
-		GetComponent<Animation>().wrapMode = WrapMode.Once;;
+		GetComponent<Animation>().wrapMode = WrapMode.Once;
             GetComponent<Animation>().Play("HeliTurnRight");
 			animationTurnRight = true;
             yield return new WaitForSeconds(2);
@@ -512,7 +512,7 @@ public class CsharpChopper : MonoBehaviour
 	
 	IEnumerator LeftTurnAnimation()
 	{
-		GetComponent<Animation>().wrapMode = WrapMode.Once;;
+		GetComponent<Animation>().wrapMode = WrapMode.Once;
             GetComponent<Animation>().Play("HeliTurnLeft");
 			animationTurnLeft = true;
             yield return new WaitForSeconds(2);
@@ -531,7 +531,7 @@ public class CsharpChopper : MonoBehaviour
 				  engineDown = true;
          }
                 
-                GetComponent<Animation>().wrapMode = WrapMode.Once;;
+                GetComponent<Animation>().wrapMode = WrapMode.Once;
                 GetComponent<Animation>().Play("PowerLoss");
 
           

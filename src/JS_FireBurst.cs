@@ -41,10 +41,7 @@ public class JS_FireBurst : MonoBehaviour
 
     public virtual bool Fire()
     {
-        bool flag;
-        // The assignment makes flag true, so this tests whether colliderBox is true; the else
-        // branch handles false.
-        if (colliderBox == (flag = true))
+        if (colliderBox)
         {
             fireBurst.Play();
         }

@@ -20,10 +20,8 @@ public class JS_FireDestroy : MonoBehaviour
         {
             FireExtinguished();
         }
-        var num = curHealth;
-        var num2 = maxHealth;
         // Health above max is clamped, so 120 becomes 100.
-        if (num > num2)
+        if (curHealth > maxHealth)
         {
             curHealth = maxHealth;
         }

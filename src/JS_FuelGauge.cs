@@ -25,16 +25,15 @@ public class JS_FuelGauge : MonoBehaviour
     public virtual void UpdateFuelMeter(float newFuelAmount)
     {
         GUI.DrawTexture(new Rect(dialPos.x, dialPos.y, dialTexture.width, dialTexture.height), dialTexture);
-        var vector = new Vector2((dialPos.x + (dialTexture.width/2.5f)), (dialPos.y + (dialTexture.height/2.5f)));
+        var pivot = new Vector2((dialPos.x + (dialTexture.width/2.5f)), (dialPos.y + (dialTexture.height/2.5f)));
         // The matrix is saved so the needle rotation does not carry over into later GUI draws.
-        var matrix4x = GUI.matrix;
+        var matrix = GUI.matrix;
         // Lerp clamps, so 150 reads as full and negative values read as empty; 50 gives the
         // midpoint angle.
-        var num = newFuelAmount*0.01f;
-        var num2 = Mathf.Lerp(stopAngle, topAngle, num);
-        GUIUtility.RotateAroundPivot(num2, vector);
-        GUI.DrawTexture(new Rect(vector.x, (vector.y - needleTexture.height/2), needleTexture.width, needleTexture.height), needleTexture);
-        GUI.matrix = matrix4x;
+        var angle = Mathf.Lerp(stopAngle, topAngle, newFuelAmount*0.01f);
+        GUIUtility.RotateAroundPivot(angle, pivot);
+        GUI.DrawTexture(new Rect(pivot.x, (pivot.y - needleTexture.height/2), needleTexture.width, needleTexture.height), needleTexture);
+        GUI.matrix = matrix;
     }
 
     public static void Main()

@@ -34,11 +34,8 @@ public class JS_Lightning : MonoBehaviour
             // so with lineDrawSpeed 1 the line reaches full length after 10 frames. A value of 0
             // makes the step infinite and draws it at once.
             counter += 0.1f/lineDrawSpeed;
-            var num = Mathf.Lerp(0f, dist, counter);
-            var position = origin.position;
-            var position2 = destination.position;
-            var vector = num*Vector3.Normalize(position2 - position) + position;
-            lineRenderer.SetPosition(1, vector);
+            var length = Mathf.Lerp(0f, dist, counter);
+            lineRenderer.SetPosition(1, length*Vector3.Normalize(destination.position - origin.position) + origin.position);
         }
     }
 

@@ -39,10 +39,7 @@ public class JS_LightningStrike : MonoBehaviour
 
     public virtual bool Thunder()
     {
-        bool flag;
-        // The assignment makes flag true, so this tests whether colliderBox is true; the else
-        // branch handles false.
-        if (colliderBox == (flag = true))
+        if (colliderBox)
         {
             lightningStrike.Play();
             lightningHit.Play();

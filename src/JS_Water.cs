@@ -28,8 +28,8 @@ public class JS_Water : MonoBehaviour
     /// </summary>
     public virtual void WaterCreated()
     {
-        var num = 0;
-        while (num++ < maxWaterRelease)
+        var released = 0;
+        while (released++ < maxWaterRelease)
         {
             Instantiate(water, cube.position, cube.rotation);
         }

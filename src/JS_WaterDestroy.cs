@@ -16,8 +16,7 @@ public class JS_WaterDestroy : MonoBehaviour
 
 	public virtual void OnParticleCollision(GameObject other) //Called when a particle hits a collider
 	{
-		GameObject gameObject = other.gameObject;
-		if ((bool)(UnityEngine.Object)gameObject)
+		if (other)
 		{
 			// DontRequireReceiver lets particles hit objects that have no ApplyDamage method
 			// without raising an error.

@@ -48,21 +48,10 @@ public class JS_Watertank : MonoBehaviour
             Respawn();
         }
         // While attached, each frame the tank is pinned to the hook's x and y at z = -0.5,
-        // overriding physics movement. Each axis goes through a copy because position is a struct.
+        // overriding physics movement.
         if (positionFix)
         {
-            var num = -0.5f;
-            var position = transform.position;
-            position.z = num;
-            transform.position = position;
-            var num2 = hook.transform.position.x;
-            var position2 = transform.position;
-            position2.x = num2;
-            transform.position = position2;
-            var num3 = hook.transform.position.y;
-            var position3 = transform.position;
-            position3.y = num3;
-            transform.position = position3;
+            transform.position = new Vector3(hook.transform.position.x, hook.transform.position.y, -0.5f);
         }
     }
 

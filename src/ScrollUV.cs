@@ -14,9 +14,9 @@ public class ScrollUV : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        float num = Time.time*scrollSpeed_X;
-        float num2 = Time.time*scrollSpeed_Y;
-        GetComponent<Renderer>().material.mainTextureOffset = new Vector2(num, num2);
+        float offsetX = Time.time*scrollSpeed_X;
+        float offsetY = Time.time*scrollSpeed_Y;
+        GetComponent<Renderer>().material.mainTextureOffset = new Vector2(offsetX, offsetY);
     }
 
     public static void Main()

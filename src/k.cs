@@ -13,9 +13,9 @@ public class k : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        float num = Time.time*scrollX;
-        float num2 = Time.time*scrollY;
-        GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(num, num2));
+        float offsetX = Time.time*scrollX;
+        float offsetY = Time.time*scrollY;
+        GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(offsetX, offsetY));
     }
 
     public static void Main()
