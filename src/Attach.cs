@@ -36,12 +36,4 @@ public class Attach : MonoBehaviour
     public GameObject cube;
 
     public bool isConnected;
-
-	public Attach()
-	{
-	}
-
-	public virtual void Main()
-	{
-	}
 }

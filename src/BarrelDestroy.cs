@@ -30,8 +30,4 @@ public class BarrelDestroy : MonoBehaviour
 	{
 		speed = 5f;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

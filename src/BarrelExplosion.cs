@@ -48,8 +48,4 @@ public class BarrelExplosion : MonoBehaviour
 	{
 		nextBarrel = 4f;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

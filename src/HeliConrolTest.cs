@@ -82,8 +82,4 @@ public class HeliConrolTest : MonoBehaviour
 		right = 5f;
 		moveDirection = 1;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

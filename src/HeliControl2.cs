@@ -40,8 +40,4 @@ public class HeliControl2 : MonoBehaviour
             transform.Translate((Vector3.down*speedVert)*Time.deltaTime, Space.World);
         }
     }
-
-    public static void Main()
-    {
-    }
 }

@@ -7,7 +7,4 @@ using UnityEngine;
 [Serializable]
 public class InGameGUI : MonoBehaviour
 {
-    public static void Main()
-    {
-    }
 }

@@ -26,8 +26,4 @@ public class JS_Cable : MonoBehaviour
             isActivated = true;
         }
     }
-
-    public static void Main()
-    {
-    }
 }

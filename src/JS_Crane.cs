@@ -16,8 +16,4 @@ public class JS_Crane : MonoBehaviour
     {
         GetComponent<Animation>().Play("Anim_CraneSpin");
     }
-
-    public static void Main()
-    {
-    }
 }

@@ -54,8 +54,4 @@ public class JS_FireBurst : MonoBehaviour
         }
         return false;
     }
-
-    public static void Main()
-    {
-    }
 }

@@ -25,8 +25,4 @@ public class JS_FireDamage : MonoBehaviour
             other.gameObject.BroadcastMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
         }
     }
-
-    public static void Main()
-    {
-    }
 }

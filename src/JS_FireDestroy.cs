@@ -39,8 +39,4 @@ public class JS_FireDestroy : MonoBehaviour
     {
         Destroy(gameObject);
     }
-
-    public static void Main()
-    {
-    }
 }

@@ -15,8 +15,4 @@ public class JS_Flood : MonoBehaviour
     {
         transform.Translate(0f, 0.5f*Time.deltaTime, 0f, Space.World);
     }
-
-    public static void Main()
-    {
-    }
 }

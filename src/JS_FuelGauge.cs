@@ -35,8 +35,4 @@ public class JS_FuelGauge : MonoBehaviour
         GUI.DrawTexture(new Rect(pivot.x, (pivot.y - needleTexture.height/2), needleTexture.width, needleTexture.height), needleTexture);
         GUI.matrix = matrix;
     }
-
-    public static void Main()
-    {
-    }
 }

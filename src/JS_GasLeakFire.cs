@@ -11,8 +11,4 @@ public class JS_GasLeakFire : MonoBehaviour
     public virtual void Update()
     {
     }
-
-    public static void Main()
-    {
-    }
 }

@@ -14,8 +14,4 @@ public class JS_HQ : MonoBehaviour
     public virtual void Update()
     {
     }
-
-    public static void Main()
-    {
-    }
 }

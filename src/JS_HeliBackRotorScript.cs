@@ -17,8 +17,4 @@ public class JS_HeliBackRotorScript : MonoBehaviour
     {
         transform.Rotate(spinSpeed*Time.deltaTime, 0f, 0f);
     }
-
-    public static void Main()
-    {
-    }
 }

@@ -15,8 +15,4 @@ public class JS_HeliBackgroundFlying : MonoBehaviour
     {
         transform.Translate(-10f*Time.deltaTime, 0f, 0f);
     }
-
-    public static void Main()
-    {
-    }
 }

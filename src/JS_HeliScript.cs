@@ -17,8 +17,4 @@ public class JS_HeliScript : MonoBehaviour
     {
         transform.Rotate(0f, spinSpeed*Time.deltaTime, 0f);
     }
-
-    public static void Main()
-    {
-    }
 }

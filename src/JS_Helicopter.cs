@@ -7,7 +7,4 @@ using UnityEngine;
 [Serializable]
 public class JS_Helicopter : MonoBehaviour
 {
-    public static void Main()
-    {
-    }
 }

@@ -23,8 +23,4 @@ public class JS_Hook : MonoBehaviour
             transform.parent = player;
         }
     }
-
-    public static void Main()
-    {
-    }
 }

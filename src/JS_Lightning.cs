@@ -38,8 +38,4 @@ public class JS_Lightning : MonoBehaviour
             lineRenderer.SetPosition(1, length*Vector3.Normalize(destination.position - origin.position) + origin.position);
         }
     }
-
-    public static void Main()
-    {
-    }
 }

@@ -54,8 +54,4 @@ public class JS_LightningStrike : MonoBehaviour
         }
         return false;
     }
-
-    public static void Main()
-    {
-    }
 }

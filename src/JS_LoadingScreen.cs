@@ -55,8 +55,4 @@ public class JS_LoadingScreen : MonoBehaviour
             yield return null;
         }
     }
-
-    public static void Main()
-    {
-    }
 }

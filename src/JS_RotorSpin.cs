@@ -15,8 +15,4 @@ public class JS_RotorSpin : MonoBehaviour
     {
         transform.Rotate(0f, 0f, 600f*Time.deltaTime);
     }
-
-    public static void Main()
-    {
-    }
 }

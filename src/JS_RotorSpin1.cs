@@ -15,8 +15,4 @@ public class JS_RotorSpin1 : MonoBehaviour
     {
         transform.Rotate(0f, -300f*Time.deltaTime, 0f);
     }
-
-    public static void Main()
-    {
-    }
 }

@@ -34,8 +34,4 @@ public class JS_Water : MonoBehaviour
             Instantiate(water, cube.position, cube.rotation);
         }
     }
-
-    public static void Main()
-    {
-    }
 }

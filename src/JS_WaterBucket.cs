@@ -21,8 +21,4 @@ public class JS_WaterBucket : MonoBehaviour
         {
         }
     }
-
-    public static void Main()
-    {
-    }
 }

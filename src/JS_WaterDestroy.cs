@@ -33,8 +33,4 @@ public class JS_WaterDestroy : MonoBehaviour
 	{
 		damage = 25;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

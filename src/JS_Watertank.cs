@@ -114,8 +114,4 @@ public class JS_Watertank : MonoBehaviour
     {
         Instantiate(water, waterBucket.position, waterBucket.rotation);
     }
-
-    public static void Main()
-    {
-    }
 }

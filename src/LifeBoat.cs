@@ -18,8 +18,4 @@ public class LifeBoat : MonoBehaviour
 	{
 		centerMassWeight = 1f;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -189,8 +189,4 @@ public class RadarArrows : MonoBehaviour
         }
         return result;
     }
-
-    public static void Main()
-    {
-    }
 }

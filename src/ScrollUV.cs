@@ -18,8 +18,4 @@ public class ScrollUV : MonoBehaviour
         float offsetY = Time.time*scrollSpeed_Y;
         GetComponent<Renderer>().material.mainTextureOffset = new Vector2(offsetX, offsetY);
     }
-
-    public static void Main()
-    {
-    }
 }

@@ -14,8 +14,4 @@ public class TestHeli : MonoBehaviour
 	public virtual void Update() //Runs every frame
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

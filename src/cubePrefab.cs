@@ -28,8 +28,4 @@ public class cubePrefab : MonoBehaviour
 	{
 		speed = 2f;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -17,8 +17,4 @@ public class k : MonoBehaviour
         float offsetY = Time.time*scrollY;
         GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(offsetX, offsetY));
     }
-
-    public static void Main()
-    {
-    }
 }

@@ -17,8 +17,4 @@ public class test : MonoBehaviour
 	{
 		eulerAngleVelocity = new Vector3(0f, 200f, 0f);
 	}
-
-	public virtual void Main()
-	{
-	}
 }
