@@ -106,8 +106,8 @@ public partial class terraincomposer_save : MonoBehaviour
 						layer_y=local_y_rot;
 					for(var i4=0; i4<current_layer.prefilter.filter_index.Count; i4++) calc_filter_value(filter[current_layer.prefilter.filter_index[i4]],point_y,counter_x);
 					if(subfilter_value*current_layer.strength*filter_strength>0){
-						var o=(int)(current_layer.object_output.object_value.curve.Evaluate(filter_value)*(current_layer.object_output.@object.Count));
-						object_class v2=current_layer.object_output.@object[o];
+						var object_index=(int)(current_layer.object_output.object_value.curve.Evaluate(filter_value)*(current_layer.object_output.@object.Count));
+						object_class current_object=current_layer.object_output.@object[object_index];
 						// With positionSeed the seed depends on the point, so the same point and
 						// layer give the same outcome on every run.
 						if(current_layer.positionSeed)
@@ -127,18 +127,18 @@ public partial class terraincomposer_save : MonoBehaviour
 						place=true;
 						var rot_parent=Quaternion.identity;
 						position=new Vector3(counter_x,0,point_y);
-						var start=v2.position_start;
-						var end=v2.position_end;
+						var start=current_object.position_start;
+						var end=current_object.position_end;
 						var position1=Vector3.zero;
 						position1.x=Random.Range(start.x,end.x);
 						position1.y=Random.Range(start.y,end.y);
 						position1.z=Random.Range(start.z,end.z);
-						if(v2.random_position){
+						if(current_object.random_position){
 							position1.x+=Random.Range(-prelayer3.prearea.step.x,prelayer3.prearea.step.x);
 							position1.z+=Random.Range(-prelayer3.prearea.step.y,prelayer3.prearea.step.y);
 						}	
 						position+=position1;
-						if(v2.terrain_rotate){
+						if(current_object.terrain_rotate){
 							var normal1=preterrain.terrain.terrainData.GetInterpolatedNormal((local_x_rot+position1.x)/preterrain.size.x, (local_y_rot+position1.z)/preterrain.size.z);
 							// Taking two thirds of the normal's x and z tilts the object less than
 							// the full slope when it is aligned to the ground.
@@ -146,11 +146,11 @@ public partial class terraincomposer_save : MonoBehaviour
 							normal1.z=(normal1.z/3)*2;
 							rot_parent=Quaternion.FromToRotation(Vector3.up,normal1);
 						}	
-						rot_parent*=Quaternion.AngleAxis(Random.Range(v2.rotation_start.x,v2.rotation_end.x),Vector3.right);
-						rot_parent*=Quaternion.AngleAxis(Random.Range(v2.rotation_start.y,v2.rotation_end.y),Vector3.up);
-						rot_parent*=Quaternion.AngleAxis(Random.Range(v2.rotation_start.z,v2.rotation_end.z),Vector3.forward);
-						rot_parent=rot_parent*Quaternion.Euler(v2.parent_rotation);
-						if(v2.terrain_height){
+						rot_parent*=Quaternion.AngleAxis(Random.Range(current_object.rotation_start.x,current_object.rotation_end.x),Vector3.right);
+						rot_parent*=Quaternion.AngleAxis(Random.Range(current_object.rotation_start.y,current_object.rotation_end.y),Vector3.up);
+						rot_parent*=Quaternion.AngleAxis(Random.Range(current_object.rotation_start.z,current_object.rotation_end.z),Vector3.forward);
+						rot_parent=rot_parent*Quaternion.Euler(current_object.parent_rotation);
+						if(current_object.terrain_height){
 							height_interpolated=preterrain.terrain.terrainData.GetInterpolatedHeight((local_x_rot+position1.x)/preterrain.size.x, (local_y_rot+position1.z)/preterrain.size.z);
 							position.y=height_interpolated+preterrain.terrain.transform.position.y+position1.y;
 						}
@@ -159,42 +159,42 @@ public partial class terraincomposer_save : MonoBehaviour
 						// or z value, clamped to their own ranges. For example, with x range 1..3
 						// and x=2 the rate is 0.5. A y range of 1..5 then centres on 3, and
 						// unlink_y=0.5 gives a window of 2.5..3.5.
-						var range=v2.scale_end.x-v2.scale_start.x;
-						scale.x=Random.Range(v2.scale_start.x,v2.scale_end.x);
-						var trend=scale.x-v2.scale_start.x;
+						var range=current_object.scale_end.x-current_object.scale_start.x;
+						scale.x=Random.Range(current_object.scale_start.x,current_object.scale_end.x);
+						var trend=scale.x-current_object.scale_start.x;
 						var trend_rate=range!=0?trend/range:0;
-						var range_y=v2.scale_end.y-v2.scale_start.y;
-						var start_y=range_y*trend_rate-v2.unlink_y*(trend)+v2.scale_start.y;
-						if(start_y<v2.scale_start.y) start_y=v2.scale_start.y;
-						var end_y=range_y*trend_rate+v2.unlink_y*trend+v2.scale_start.y;
-						if(end_y>v2.scale_end.y) end_y=v2.scale_end.y;
+						var range_y=current_object.scale_end.y-current_object.scale_start.y;
+						var start_y=range_y*trend_rate-current_object.unlink_y*(trend)+current_object.scale_start.y;
+						if(start_y<current_object.scale_start.y) start_y=current_object.scale_start.y;
+						var end_y=range_y*trend_rate+current_object.unlink_y*trend+current_object.scale_start.y;
+						if(end_y>current_object.scale_end.y) end_y=current_object.scale_end.y;
 						scale.y=Random.Range(start_y,end_y);
-						var range_z=v2.scale_end.z-v2.scale_start.z;
-						var start_z=range_z*trend_rate-v2.unlink_z*(trend)+v2.scale_start.z;
-						if(start_z<v2.scale_start.z) start_z=v2.scale_start.z;
-						var end_z=range_z*trend_rate+v2.unlink_z*trend+v2.scale_start.z;
-						if(end_z>v2.scale_end.z) end_z=v2.scale_end.z;
+						var range_z=current_object.scale_end.z-current_object.scale_start.z;
+						var start_z=range_z*trend_rate-current_object.unlink_z*(trend)+current_object.scale_start.z;
+						if(start_z<current_object.scale_start.z) start_z=current_object.scale_start.z;
+						var end_z=range_z*trend_rate+current_object.unlink_z*trend+current_object.scale_start.z;
+						if(end_z>current_object.scale_end.z) end_z=current_object.scale_end.z;
 						scale.z=Random.Range(start_z,end_z);
-						if((v2.raycast)&&(Physics.SphereCast(position+new Vector3(0,v2.cast_height,0),v2.ray_radius, v2.ray_direction, out hit, v2.ray_length))){
+						if((current_object.raycast)&&(Physics.SphereCast(position+new Vector3(0,current_object.cast_height,0),current_object.ray_radius, current_object.ray_direction, out hit, current_object.ray_length))){
 							// This turns the hit object's layer number into a bit so it can be
 							// tested against layerMask. For example, layer 8 becomes 256.
 							layerHit=(int)Mathf.Pow(2,hit.transform.gameObject.layer);
-							if((layerHit&v2.layerMask)!=0) position.y=hit.point.y;
+							if((layerHit&current_object.layerMask)!=0) position.y=hit.point.y;
 						}	
 						// This raises a centre-pivoted object by half its height so it rests on
 						// the ground.
-						if(v2.pivot_center) position.y+=scale.y/2;
+						if(current_object.pivot_center) position.y+=scale.y/2;
 						scale*=current_layer.object_output.scale;
 						if(place){
-							v2.placed++;
-							v2.placed_prelayer+=1;
+							current_object.placed++;
+							current_object.placed_prelayer+=1;
 							current_layer.object_output.placed+=1;
 							row_object_count++;
 							// Before switching to the child prelayer, the parent stores where to
 							// resume: the next x on this row, or row start on the next row when x
 							// has passed the row end.
-							if((v2.prelayer_created)&&(prelayers[v2.prelayer_index].prearea.active)){
-								set_object_child(v2,rot_parent.eulerAngles);
+							if((current_object.prelayer_created)&&(prelayers[current_object.prelayer_index].prearea.active)){
+								set_object_child(current_object,rot_parent.eulerAngles);
 								prelayer3.x+=prelayer3.prearea.step.x;
 								prelayer3.y=prelayer3.counter_y;
 								if(prelayer3.x<=prelayer.prearea.area.xMax){
@@ -204,8 +204,8 @@ public partial class terraincomposer_save : MonoBehaviour
 									prelayer3.y-=prelayer3.prearea.step.y;
 									prelayer3.break_x_value=0;
 								}	
-								prelayer_stack.Add(v2.prelayer_index);
-								prelayer=prelayers[v2.prelayer_index];
+								prelayer_stack.Add(current_object.prelayer_index);
+								prelayer=prelayers[current_object.prelayer_index];
 								// The child area is the child's stored area, scaled by this
 								// object's x and z scale and offset from the object's position.
 								prelayer.prearea.area.x=position.x+prelayer.prearea.area_old.x*scale.x;
