@@ -161,7 +161,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					ex = f.y < 0 ? (float)Math.PI / 2 : -(float)Math.PI / 2;
+					ex = f.y < 0 ? Mathf.PI / 2 : -Mathf.PI / 2;
 					ey = (float)Math.Atan2(-r.z, r.x);
 					ez = 0;
 				}
@@ -244,8 +244,8 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Deg2Rad = (float)Math.PI / 180;
-		public const float Rad2Deg = 180 / (float)Math.PI;
+		public const float Deg2Rad = PI / 180;
+		public const float Rad2Deg = 180 / PI;
 
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 		public static float Clamp01(float value) => Clamp(value, 0, 1);
